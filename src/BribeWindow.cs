@@ -1,0 +1,9 @@
+/*
+ * Empty MonoBehaviour with no fields or methods; attaching it adds no behavior.
+ */
+using UnityEngine;
+
+public class BribeWindow : MonoBehaviour
+{
+
+}

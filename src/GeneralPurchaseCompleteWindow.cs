@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Add this class to GeneralPurchaseComplete panel.
+/// </summary>
+public class GeneralPurchaseCompleteWindow : MonoBehaviour
+{
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class OOCWhaleRewardWindow : MonoBehaviour {
+	
+	[SerializeField] private UILabel creditsLabel;
+	
+	void OnEnable(){
+		if( !!creditsLabel ){
+			creditsLabel.text = "+" + PackagesManager.GetPackageByIndex("credits").getInt("amount");
+		}
+	}
+	
+	void OnDisable(){
+	}
+	
+	void Collected(){
+		NGUITools.SetActive(this.gameObject, false);
+	}
+
+}

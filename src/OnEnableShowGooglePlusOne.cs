@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class OnEnableShowGooglePlusOne : MonoBehaviour
+{
+	private void OnEnable()
+	{
+	}
+
+	private void OnDisable()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class QuitConfirmButton : MonoBehaviour {
+	void OnClick () {
+		ConnectionlessPopupManager.EnableWindow<QuitConfirmPopup>(128, true);
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+// This component is intended to trigger color scheme for an object,
+// per game.  Every object in the game that may benefit from a
+// color scheme change with each game skin should include this script.
+public class SetSpriteFromGUIScheme : MonoBehaviour {
+	[SerializeField]
+	bool makePixelPerfect;
+
+	void Awake () {
+		GameColorTheme currentTheme = GameColorTheme.currentGameColorTheme;
+		if( currentTheme != null ) {
+			Debug.LogError("No current color scheme for " + gameObject.name + " in game " + App.Config.gamePathName);
+			return;
+		}
+
+		// set the sprite from the game theme here ( or the console game theme )
+		UISprite sprite = gameObject.GetComponent<UISprite>();
+		if( sprite ) {
+			sprite.spriteName = string.Empty;
+			Debug.LogError("testing - This is actually used");
+			if( makePixelPerfect ) {
+				sprite.MakePixelPerfect();
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+public class SuccessProgressPopup : MonoBehaviour{
+	public void onClickOK()
+	{
+		SaveGameManager.Instance.showNewProgressInfo();
+	}
+}

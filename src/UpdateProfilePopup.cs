@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UpdateProfilePopup : MonoBehaviour
+{
+	void Awake ()
+	{
+		PlayerPrefs.SetString("changeProfile", string.Empty);
+	}
+}

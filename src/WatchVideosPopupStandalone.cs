@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WatchVideosPopupStandalone : MonoSingleton<WatchVideosPopupStandalone>
+{
+    void OnEnable()
+    {
+    }
+
+}

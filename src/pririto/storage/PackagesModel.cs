@@ -1,0 +1,7 @@
+namespace pririto.storage
+{
+	public class PackagesModel : DefaultModel
+	{
+		public PackagesModel() : base() {}
+	}
+}
