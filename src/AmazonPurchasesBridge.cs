@@ -24,7 +24,7 @@ public class AmazonPurchasesBridge : PurchasesBridge, PluginObserver
 
     private bool initialized = false;
 
-	private List<PurchaseReceipt> pendingPurchases;
+	private List<com.amazon.device.iap.cpt.PurchaseReceipt> pendingPurchases;
 	private String user_id;
 
 	private IAmazonIapV2 iapService;
@@ -170,7 +170,7 @@ public class AmazonPurchasesBridge : PurchasesBridge, PluginObserver
         NotifyFulfilled(purchase);
 	}
 
-    private void NotifyFulfilled(PurchaseReceipt receipt)
+    private void NotifyFulfilled(com.amazon.device.iap.cpt.PurchaseReceipt receipt)
     {
         // Let's make sure we notify amazon of proper fulfilment, may be duplicate, but who cares
         var notify = new NotifyFulfillmentInput();
@@ -239,7 +239,7 @@ public class AmazonPurchasesBridge : PurchasesBridge, PluginObserver
 		this.isLogging = isLogging;
 	}
 
-    protected override NativePurchase BuildPurchase(Object parameters)
+    protected override NativePurchase BuildPurchase(object parameters)
     {
         NativePurchase amazonPurchase = null;
 
@@ -255,7 +255,7 @@ public class AmazonPurchasesBridge : PurchasesBridge, PluginObserver
         }
         else
         {
-            var receipt = parameters as PurchaseReceipt;
+            var receipt = parameters as com.amazon.device.iap.cpt.PurchaseReceipt;
 
             amazonPurchase = new NativePurchase(receipt.Sku);
             amazonPurchase.Token = receipt.ReceiptId;

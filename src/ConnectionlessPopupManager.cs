@@ -102,6 +102,8 @@ public class ConnectionlessPopupManager : MonoSingleton<ConnectionlessPopupManag
         return result as T;
     }
 
+    public static class WindowLevel { public const int GAME_OF_THE_WEEK = 128; }
+
     public static T EnableWindow<T>(int priority = 128, bool doQueue = true)
         where T : Component
     {

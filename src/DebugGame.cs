@@ -51,7 +51,7 @@ public class DebugGame : MonoBehaviour
 		guiSkin.button.fontSize = 25;         
 		guiSkin.label.fontSize = 25;
 
-		PlayerProgress standardLocationProgress = PlayerProgress.getLocationProgress("standard");
+		LocationProgress standardLocationProgress = PlayerProgress.getLocationProgress("standard");
 		if (standardLocationProgress != null)
 		{
 			currentLocation = standardLocationProgress.getCurrentLocationName();
@@ -205,14 +205,14 @@ public class DebugGame : MonoBehaviour
 
 		if (GUILayout.Button("Almost Complete Current Post Card", GUILayout.Height(88)))
 		{
-			PlayerProgress locationProgress = PlayerProgress.getLocationProgress("standard");
+			LocationProgress locationProgress = PlayerProgress.getLocationProgress("standard");
 			locationProgress.setForLevelUp();
 			CloseWindow();
 		}
 		
 		if (GUILayout.Button("Skip Current Post Card: " + currentLocation, GUILayout.Height(88)))
 		{
-			PlayerProgress standardLocationProgress1 = PlayerProgress.getLocationProgress("standard");
+			LocationProgress standardLocationProgress1 = PlayerProgress.getLocationProgress("standard");
 			standardLocationProgress1.skipCurrentCard();
 		}
 		GUILayout.EndHorizontal();

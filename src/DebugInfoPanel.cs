@@ -125,7 +125,7 @@ public class DebugInfoPanel : MonoBehaviour
 				AbstractWindowsManager.Instance.DebugGetQueuedWindowsList();
 	}
 	
-	public void AddInfo(string name,string text, bool showName = true)
+	public void AddInfo(string name,string text = "", bool showName = true)
 	{
 		if (infoLabels.ContainsKey(name))
 		{

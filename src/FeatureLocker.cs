@@ -342,7 +342,7 @@ public class FeatureLocker : MonoBehaviour {
     /// <summary>
     /// Gets the unlock level for feature. If server has returned with different unlock level or purchase requirement, we will use that. Otherwise we will use the defaultUnlockLevel.
     /// </summary>
-    public static bool IsFeatureUnlocked(string featureName,int defaultUnlockLevel) {
+    public static bool IsFeatureUnlocked(string featureName,int defaultUnlockLevel = 0) {
         
         int levelToUnlock = defaultUnlockLevel;
         bool purchaseToUnlock = false;
@@ -360,6 +360,9 @@ public class FeatureLocker : MonoBehaviour {
         }
         return null !=  Instance ? Instance.PlayerLevel >= levelToUnlock : App.Player.level >= levelToUnlock;
     }
+
+    // default unlock levels of features that callers name without a LockedFeature entry
+    public enum LockID { VIDEO_CHANNEL = 6, BONUS_BONUS }
 
     public int PlayerLevel {
         get {

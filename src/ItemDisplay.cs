@@ -17,7 +17,7 @@ public class ItemDisplay : MonoBehaviour
 		{
 			for(var i = 0; i < itemSprites.Length; i++)
 			{
-				if(i > 0 && consumable != Consumable.CREDITS)
+				if(i > 0 && consumable != Consumable.credits)
 				{
 					NGUITools.SetActive(itemSprites[i].gameObject, false);
 				}
@@ -44,7 +44,7 @@ public class ItemDisplay : MonoBehaviour
 				tex.MakePixelPerfect();
 
 				//hack to make the credit pig in the store about the right size
-				if(packageScale == 1 && consumable == Consumable.CREDITS){
+				if(packageScale == 1 && consumable == Consumable.credits){
 					tex.transform.localScale = tex.transform.localScale * .7f;
 				}
 			}
@@ -57,7 +57,7 @@ public class ItemDisplay : MonoBehaviour
 		if(packageScale == 0) packageScale = 6;
 		string package = "_"+Mathf.Min(packageScale, 6);
 		
-		if(consumable != Consumable.CREDITS)
+		if(consumable != Consumable.credits)
 		{
 			suffix = string.Empty;
 			package = string.Empty;

@@ -57,7 +57,7 @@ public class MonolithScalar: MonoBehaviour {
 		// portrait layout gives 1080/1920 = 0.5625.
 		var scale = 0f;
 		// deal with runtime layout changes between portrait and landscape
-		if(UISavedLayoutsManager.currentLayoutType == UISavedLayoutsManager.LayoutType.Landscape) {
+		if(UISavedLayoutsManager.currentLayoutType == UISavedLayoutType.Landscape) {
 			scale = root.manualHeight / height;
 		} else {
 			scale = root.manualHeight / heightPortrait;

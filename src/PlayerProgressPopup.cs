@@ -104,7 +104,7 @@ public class PlayerProgressPopup : MonoBehaviour {
 				currReward.amount = new decimal(25);
 				presentPowerupsGroup.SetActive(true);
 				presentCoinsGroup.SetActive(false);
-			} else if(currReward.type == LocationReward.Type.Cards) {
+			} else if(currReward.type == LocationReward.Type.Credits) {
 				currReward.amount = new decimal(10);
 				presentPowerupsGroup.SetActive(false);
 				presentCoinsGroup.SetActive(true);
@@ -248,7 +248,7 @@ public class PlayerProgressPopup : MonoBehaviour {
 	private void CollectPresent() {
 		collectButton.SetActive(false);
 		
-		if(currReward.type == LocationReward.Type.Cards) {
+		if(currReward.type == LocationReward.Type.Credits) {
 			App.Player.Properties.freeCards += (int)currReward.amount; //Might change this to be card deductible. However, for now, it's only free.
 			App.Player.SaveState();
 		} else {

@@ -331,7 +331,7 @@ public class ScriptedUI : MonoBehaviour
     /// <param name="isChecked">Whether checkbox starts checked.</param>
     /// <param name="optionCanBeNone">Allow the ability to uncheck a checkbox if isChecked==true</param>
     /// <param name="setRadioRoot">Set to true if this box will be one of a group of checkboxes</param>
-    public ScriptedCheckbox GenerateCheckbox(bool isChecked, 
+    public ScriptedCheckbox GenerateCheckbox(bool isChecked = false, 
         bool optionCanBeNone = true, bool setRadioRoot = false, Transform parentXfm = null) {
 		if(null == parentXfm)
 		{

@@ -924,7 +924,7 @@ public class Solitaire : MonoBehaviour
 		App.Tracker.track(Events.HAND_SPEND, eventData);
 
 		App.Player.LifetimePlays += 1;
-		if (UISavedLayoutsManager.currentLayoutType == UISavedLayoutsManager.LayoutType.Landscape)
+		if (UISavedLayoutsManager.currentLayoutType == UISavedLayoutType.Landscape)
 		{
 			App.Tracker.track(Events.PLAY_LANDSCAPE, "Amount", 1);
 		}
@@ -1123,7 +1123,7 @@ public class Solitaire : MonoBehaviour
 		}
 		clearGame();
 
-		AchievementsManager.UnlockAchievement(pririto.plugins.AchievementsManager.SOLITAIRE_COMPLETE_1_GAME);
+		AchievementsManager.UnlockAchievement(AchievementsManager.SOLITAIRE_COMPLETE_1_GAME);
 
 		updateFlipIndicator();
 
@@ -3148,7 +3148,7 @@ public class Solitaire : MonoBehaviour
 			{
 				SoundManager.Instance.PlayButtonTap();
 				setUndoBuffer();
-				List<PlayingCard> cardsReverseOrder = dealtStack.takeStackFromIndex();
+				List<PlayingCard> cardsReverseOrder = dealtStack.takeStackFromIndex(0);
 				cardsReverseOrder.Reverse();
 				drawStack.addStack(cardsReverseOrder);
 				drawStack.playSlideAnim();

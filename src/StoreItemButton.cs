@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Communications;
 
 public class StoreItemButton : MonoBehaviour
 {

@@ -42,7 +42,7 @@ public class ToggleableButton : MonoBehaviour
             {
                 bool isToggled = LocalNotificationsPlugin.IsNotificationEnabled(pn.PushType);
 
-                if(PushNotifier.EventTypes.All == pn.PushType)
+                if(NotificationType.None == pn.PushType)
                 {
                     isToggled = LocalNotificationsPlugin.AllOn();
                     PrivateSetOn(isToggled);

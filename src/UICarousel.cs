@@ -157,7 +157,7 @@ public class UICarousel : MonoBehaviour
 		// its world Z is below the carousel's Z by more than the layout's threshold.
 		if(hingeJoint.transform.hasChanged){
 			for (int x=0; x<list.Count; x++){
-				if(UISavedLayoutsManager.currentLayoutType == LayoutType.Landscape) {
+				if(UISavedLayoutsManager.currentLayoutType == UISavedLayoutType.Landscape) {
 					NGUITools.SetActive(list[x].gameObject, list[x].position.z < this.gameObject.transform.position.z - hideAtZLandscape ? true : false);
 				} else {
 					NGUITools.SetActive(list[x].gameObject, list[x].position.z < this.gameObject.transform.position.z - hideAtZPortrait ? true : false);

@@ -320,12 +320,12 @@ public class UIController : MonoBehaviour {
 	public GameObject welcomePopupClassic;
 	
 	public bool showWelcome () {
-		if((!App.Player.Properties.HasEnteredVegas && Solitaire.gameType == Solitaire.GameType.VEGAS) || (!App.Player.Properties.HasEnteredClassic && Solitaire.gameType == Solitaire.GameType.CLASSIC)) {
+		if((!App.Player.Properties.HasEnteredVegas && Solitaire.gameType == Solitaire.GameType.SOLO) || (!App.Player.Properties.HasEnteredClassic && Solitaire.gameType == Solitaire.GameType.CLASSIC)) {
 			
 			Solitaire.Instance.BetButton.gameObject.SetActive(false);
 			Solitaire.Instance.personalBestScoresPlate.SetActive(false);
 			
-			if(Solitaire.gameType == Solitaire.GameType.VEGAS)
+			if(Solitaire.gameType == Solitaire.GameType.SOLO)
 			{
 				NGUITools.SetActive(welcomePopupVegas, true);
 				App.Player.Properties.HasEnteredVegas = true;

@@ -15,12 +15,12 @@ public class UIInviteFriendsSocialViralButton : MonoBehaviour
 	{
         Debug.Log("#########################################SOCIAL########################");
         ContactsPlugin.SelectContacts(
-            googleOnly: true,
-            offset: 0,
-            fetchNumber: 0,
-            defaultCountry: "Chips",
-            numberFilter: "",
-            smsText: App.Config.smsViralText + " " + App.Config.recommenderUrl,
+            checkAll: true,
+            rewardMultiplier: 0,
+            rewardMax: 0,
+            rewardType: "Chips",
+            inviteMessage: "",
+            smsMessage: App.Config.smsViralText + " " + App.Config.recommenderUrl,
             emailSubject: App.Config.emailSubjectViralText,
             emailBody: App.Config.emailBodyViralText + " " + App.Config.recommenderUrl);
     }

@@ -40,7 +40,7 @@ public class UISavedLayoutTransformGametype : UISavedLayout
 		
 		if(layout == UISavedLayoutType.Portrait)
 		{
-			if(Solitaire.gameType == Solitaire.GameType.SOLITAIRE)
+			if(Solitaire.gameType == Solitaire.GameType.SOLO)
 			{
 				currentLayout = portraitSoloLayout;
 			}else if(Solitaire.gameType == Solitaire.GameType.DUELS)
@@ -52,7 +52,7 @@ public class UISavedLayoutTransformGametype : UISavedLayout
 			}
 
 		}else{
-			if(Solitaire.gameType == Solitaire.GameType.SOLITAIRE)
+			if(Solitaire.gameType == Solitaire.GameType.SOLO)
 			{
 				currentLayout = landscapeSoloLayout;
 			}else if(Solitaire.gameType == Solitaire.GameType.DUELS)

@@ -228,7 +228,7 @@ public class CurrencyStatView : MonoBehaviour
 		UI.trough.transform.localScale = new Vector3(width, height, 1);
 		if(UISavedLayoutsManager.Instance)
 		{
-			if(UISavedLayoutsManager.currentLayoutType == UISavedLayoutsManager.LayoutTypes.landscape)
+			if(UISavedLayoutsManager.currentLayoutType == UISavedLayoutType.Landscape)
 			{
 				UI.trough.transform.localScale = new Vector3(width, height, 1);
 			}
@@ -277,7 +277,7 @@ public class CurrencyStatView : MonoBehaviour
 		if(usingMoreButtonUISavedLayout && UISavedLayoutsManager.Instance)
 		{
 			NGUITools.SetActive(UI.moreButton.gameObject, false);
-			if(UISavedLayoutsManager.currentLayoutType == UISavedLayoutsManager.LayoutTypes.landscape)
+			if(UISavedLayoutsManager.currentLayoutType == UISavedLayoutType.Landscape)
 			{	
 				UI.moreButton.transform.localPosition = moreButtonSetup.LandscapeLayout.Position;
 				UI.moreButton.transform.localRotation = Quaternion.Euler(moreButtonSetup.LandscapeLayout.Rotation);

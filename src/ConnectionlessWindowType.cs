@@ -1,0 +1,7 @@
+/*
+ * The popups a ConnectionlessPopupButton can open.
+ */
+public enum ConnectionlessWindowType
+{
+	SECRET_GIFT
+}

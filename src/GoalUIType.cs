@@ -1,0 +1,7 @@
+/*
+ * How a daily goal is shown.
+ */
+public enum GoalUIType
+{
+	Text
+}

@@ -1,0 +1,7 @@
+/*
+ * The order of an upsell's package buttons.
+ */
+public enum PackageOrder
+{
+	PRICE
+}

@@ -1,0 +1,8 @@
+/*
+ * The screen layouts whose settings the UISavedLayout components keep.
+ */
+public enum UISavedLayoutType
+{
+	Landscape,
+	Portrait
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Animation: an animation player with no clips (no assets here), so nothing plays.
+namespace UnityEngine
+{
+	public class Animation : Behaviour
+	{
+		public bool isPlaying { get { return false; } }
+		public bool Play() { return false; }
+		public void Stop() { }
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.JointSpring: the spring settings of a hinge.
+namespace UnityEngine
+{
+	public struct JointSpring
+	{
+		public float spring, damper, targetPosition;
+	}
+}
