@@ -128,6 +128,6 @@ public class UIClubsDailyReport : MonoBehaviour
 	
 	public void SetClubRank ()
 	{
-		clubRank.text = ClubManager.clubRank + Ordinal.AddOrdinal(ClubManager.clubRank);
+		clubRank.text = ClubManager.clubRank + UIClub.GetOrdinal(ClubManager.clubRank);
 	}
 }

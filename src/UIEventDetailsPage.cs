@@ -65,7 +65,7 @@ public class UIEventDetailsPage : UIPlateGridBase
 	
     string YourClubPlace(int rank)
     {
-        return Ordinal.GetOrdinalFormat(rank);
+        return rank + UIClub.GetOrdinal(rank);
     }
 
     protected override void NextPage()
