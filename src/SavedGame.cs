@@ -3,9 +3,7 @@
  * ints or of int lists) and MustResume, set while a hand waits to be resumed. Everything lives in
  * PlayerPrefs, lists as JSON; SaveState writes them to disk.
  */
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Globalization;
 using MiniJSON;
 using UnityEngine;
@@ -58,18 +56,7 @@ public class SavedGame
 
 	public IList GetList(string key)
 	{
-		return ToInts(Json.Deserialize(PlayerPrefs.GetString(PREFIX + key, "[]")) as IList);
-	}
-
-	// JSON numbers come back as long; the game reads them as int.
-	private static List<object> ToInts(IList list)
-	{
-		List<object> result = new List<object>();
-		foreach (object item in list)
-		{
-			result.Add(item is IList ? (object)ToInts((IList)item) : Convert.ToInt32(item));
-		}
-		return result;
+		return Json.Deserialize(PlayerPrefs.GetString(PREFIX + key, "[]")) as IList;
 	}
 
 	public void SaveState()

@@ -152,7 +152,8 @@ namespace GameServer
 			return new JsonObject { ["success"] = true, ["award"] = award };
 		}
 
-		// A club record per id: the sent name and avatar, and the sum of the sent contributions as its score.
+		// A club record per id: the sent name and avatar, and the sum of the sent contributions as its score;
+		// the reply ranks it today, with the sender as its one member and no bonuses or kudos.
 		JsonObject PutClub(string id, JsonObject body)
 		{
 			JsonObject club;
@@ -163,6 +164,11 @@ namespace GameServer
 			JsonObject reply = (JsonObject)club.DeepClone();
 			reply["success"] = true;
 			reply["leaderboard_rank"] = Ranked().IndexOf(club) + 1;
+			reply["ranked_on"] = DateTime.UtcNow.ToString("yyyy-MM-dd");
+			foreach (string bonus in new[] { "rank_bonus", "current_bonus", "previous_bonus" }) reply[bonus] = 0;
+			reply["members"] = new JsonArray(new JsonObject { ["me"] = true, ["name"] = reply["name"]?.DeepClone(), ["avatar"] = reply["avatar"]?.DeepClone(), ["vip"] = 0, ["contribution"] = reply["score"].DeepClone(), ["mvp_bonus"] = 0 });
+			reply["commendables"] = new JsonArray();
+			reply["commendations"] = new JsonArray();
 			return reply;
 		}
 

@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get { return false; } }
 		public bool Play() { return false; }
-		public void Stop() { }
 	}
 }

@@ -6,9 +6,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
-		public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-		public int cullingMask = -1;
+		public float orthographicSize = 5f, nearClipPlane = 0.3f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
 		public static Camera main
@@ -24,7 +22,7 @@ namespace UnityEngine
 			get
 			{
 				List<Camera> l = new List<Camera>();
-				foreach (Camera c in Object.FindObjectsOfType(typeof(Camera))) if (c.enabled && c.gameObject.activeInHierarchy) l.Add(c);
+				foreach (Camera c in Object.FindObjectsOfType(typeof(Camera))) if (c.enabled) l.Add(c);
 				return l.ToArray();
 			}
 		}

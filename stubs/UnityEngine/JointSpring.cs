@@ -3,6 +3,6 @@ namespace UnityEngine
 {
 	public struct JointSpring
 	{
-		public float spring, damper, targetPosition;
+		public float spring, targetPosition;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Material: keeps its colour, main texture and texture offsets (nothing is drawn).
+// Stand-in for UnityEngine.Material: keeps its texture offsets (nothing is drawn).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,9 +6,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		public Color color = Color.white;
-		public Texture mainTexture;
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
 		public void SetTextureOffset(string propertyName, Vector2 offset)
 		{

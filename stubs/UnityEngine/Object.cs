@@ -78,7 +78,7 @@ namespace UnityEngine
 			clone.transform.position = src.transform.position;
 			clone.transform.rotation = src.transform.rotation;
 			foreach (KeyValuePair<Object, Object> p in map)
-				if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, p.Key.GetType(), map);
+				if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, p.Key.GetType(), map, 0);
 			clone.Refresh();
 			return map[original];
 		}
@@ -107,7 +107,7 @@ namespace UnityEngine
 		}
 
 		// Copies what Unity serializes: public or [SerializeField] fields of script classes (all fields of the engine's own components).
-		static void CopyFields(object from, object to, Type type, Dictionary<Object, Object> map)
+		static void CopyFields(object from, object to, Type type, Dictionary<Object, Object> map, int depth)
 		{
 			for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
 			{
@@ -117,12 +117,12 @@ namespace UnityEngine
 				{
 					if (t == typeof(Behaviour) ? f.Name != "isEnabled" : f.IsInitOnly || f.IsNotSerialized || !engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
 					object v;
-					if (Copy(f.GetValue(from), f.FieldType, map, out v)) f.SetValue(to, v);
+					if (Copy(f.GetValue(from), f.FieldType, map, depth, out v)) f.SetValue(to, v);
 				}
 			}
 		}
 
-		static bool Copy(object v, Type type, Dictionary<Object, Object> map, out object result)
+		static bool Copy(object v, Type type, Dictionary<Object, Object> map, int depth, out object result)
 		{
 			result = v;
 			if (typeof(Object).IsAssignableFrom(type))
@@ -135,21 +135,22 @@ namespace UnityEngine
 			if (type.IsArray)
 			{
 				Array a = (Array)v, r = Array.CreateInstance(type.GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) { object e; if (!Copy(a.GetValue(i), type.GetElementType(), map, out e)) return false; r.SetValue(e, i); }
+				for (int i = 0; i < a.Length; i++) { object e; if (!Copy(a.GetValue(i), type.GetElementType(), map, depth, out e)) return false; r.SetValue(e, i); }
 				result = r;
 				return true;
 			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				IList l = (IList)Activator.CreateInstance(type);
-				foreach (object x in (IList)v) { object e; if (!Copy(x, type.GetGenericArguments()[0], map, out e)) return false; l.Add(e); }
+				foreach (object x in (IList)v) { object e; if (!Copy(x, type.GetGenericArguments()[0], map, depth, out e)) return false; l.Add(e); }
 				result = l;
 				return true;
 			}
 			if (type.IsValueType && type.Assembly == typeof(Object).Assembly) return true;
-			if (!type.IsDefined(typeof(SerializableAttribute), false)) return false;
+			// Unity serializes plain [Serializable] classes seven levels deep.
+			if (!type.IsDefined(typeof(SerializableAttribute), false) || depth >= 7) return false;
 			result = type.IsValueType ? v : Activator.CreateInstance(type, true);
-			CopyFields(v, result, type, map);
+			CopyFields(v, result, type, map, depth + 1);
 			return true;
 		}
 	}

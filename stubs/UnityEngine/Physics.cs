@@ -11,17 +11,12 @@ namespace UnityEngine
 			foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
 			{
 				float d;
-				if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.bounds.IntersectRay(ray, out d)) continue;
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.bounds.IntersectRay(ray, out d)) continue;
 				if (d > maxDistance || (found && d >= hitInfo.distance)) continue;
 				found = true;
 				hitInfo.collider = c; hitInfo.distance = d; hitInfo.point = ray.GetPoint(d); hitInfo.normal = -ray.direction;
 			}
 			return found;
-		}
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit h;
-			return Raycast(ray, out h, maxDistance, layerMask);
 		}
 	}
 }

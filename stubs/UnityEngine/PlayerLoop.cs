@@ -79,6 +79,7 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.Save();
 			Time.Reset();
+			Random.Reset();
 			Input.Reset();
 			Screen.Reset();
 			Application.Reset();

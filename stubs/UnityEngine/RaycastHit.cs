@@ -7,6 +7,5 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Vector2 textureCoord;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 }

@@ -3,9 +3,8 @@ namespace UnityEngine
 {
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
+		public Vector3 angularVelocity;
 		public float mass = 1f;
-		public bool isKinematic;
 		public void AddForce(float x, float y, float z) { }
 	}
 }

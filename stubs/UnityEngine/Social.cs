@@ -13,6 +13,5 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
 		public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
-		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
 	}
 }

@@ -3,9 +3,7 @@ namespace UnityEngine
 {
 	public struct Touch
 	{
-		public int fingerId, tapCount;
-		public Vector2 position, deltaPosition;
-		public float deltaTime;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 }

@@ -55,7 +55,7 @@ namespace pririto.net
 		public void fireCallback()
 		{
 			string text = www.isDone ? www.text : null;
-			Dictionary<string, object> response = string.IsNullOrEmpty(text) ? null : Narrow(Json.Deserialize(text)) as Dictionary<string, object>;
+			Dictionary<string, object> response = string.IsNullOrEmpty(text) ? null : Json.Deserialize(text) as Dictionary<string, object>;
 
 			if (!silent && App.Instance != null && App.Instance.LogServer)
 				Debug.Log("Server " + getFullUrl() + ": " + (string.IsNullOrEmpty(text) ? (www.isDone ? www.error : "timed out") : text));
@@ -68,27 +68,6 @@ namespace pririto.net
 		{
 			www = null;
 			callback = null;
-		}
-
-		private static object Narrow(object value)
-		{
-			Dictionary<string, object> dict = value as Dictionary<string, object>;
-			if (dict != null)
-			{
-				foreach (string key in new List<string>(dict.Keys))
-					dict[key] = Narrow(dict[key]);
-				return dict;
-			}
-			List<object> list = value as List<object>;
-			if (list != null)
-			{
-				for (int i = 0; i < list.Count; i++)
-					list[i] = Narrow(list[i]);
-				return list;
-			}
-			if (value is long && (long)value >= int.MinValue && (long)value <= int.MaxValue)
-				return (int)(long)value;
-			return value;
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for MiniJSON: Serialize/Deserialize hand on to System.Text.Json. Deserialize gives
-// Dictionary<string, object>, List<object>, long, double, string, bool or null (null for text that is not JSON);
+// Dictionary<string, object>, List<object>, int (long beyond int), double, string, bool or null (null for text that is not JSON),
+// numbers as the game's callers cast them;
 // Serialize writes dictionaries, lists, strings, numbers, bools and null, and any other value as its text.
 using System;
 using System.Collections;
@@ -33,7 +34,7 @@ namespace MiniJSON
 					foreach (JsonElement x in e.EnumerateArray()) l.Add(Read(x));
 					return l;
 				case JsonValueKind.String: return e.GetString();
-				case JsonValueKind.Number: long n; return e.TryGetInt64(out n) ? (object)n : e.GetDouble();
+				case JsonValueKind.Number: int i; long n; return e.TryGetInt32(out i) ? i : e.TryGetInt64(out n) ? (object)n : e.GetDouble();
 				case JsonValueKind.True: return true;
 				case JsonValueKind.False: return false;
 				default: return null;

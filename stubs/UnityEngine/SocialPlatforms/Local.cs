@@ -7,7 +7,6 @@ namespace UnityEngine.SocialPlatforms
 	public class Local : ISocialPlatform, ILocalUser
 	{
 		public ILocalUser localUser { get { return this; } }
-		public bool authenticated { get { return false; } }
 		public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
 		public void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { if (callback != null) callback(false); }

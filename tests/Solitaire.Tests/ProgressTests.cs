@@ -1,0 +1,143 @@
+using UnityEngine;
+using Xunit;
+
+public class ProgressTests : TableScene
+{
+	class ProgressLevelUps : MonoBehaviour
+	{
+		public int count;
+		void OnLevelUp(Notification n) { count++; }
+	}
+
+	// The postcards popup: two maps of twenty steps, the last one holding the present; the walker's
+	// tween moves it on a step at a time.
+	static PlayerProgressPopup Postcards()
+	{
+		PlayerProgressPopup popup = Window<PlayerProgressPopup>();
+		TweenPosition walk = popup.characterNode.AddComponent<TweenPosition>();
+		walk.eventReceiver = popup.gameObject;
+		walk.callWhenFinished = "StartProgress";
+		popup.avatarAtlas.spriteList.Add(new UIAtlas.Sprite());
+		popup.presentTP = popup.presentGroup.AddComponent<TweenPosition>();
+		popup.presentGroup.SetActive(false);
+		for (int m = 0; m < 2; m++)
+		{
+			PlayerProgressMap map = new GameObject("map" + m).AddComponent<PlayerProgressMap>();
+			for (int n = 0; n < 20; n++)
+			{
+				PlayerProgressNode node = Filled<PlayerProgressNode>();
+				node.transform.parent = map.transform;
+				map.mapNodes.Add(node);
+			}
+			map.mapNodes[19].nodeState = PlayerProgressNode.NodeState.PRESENT;
+			popup.progressMapList.Add(map);
+		}
+		return popup;
+	}
+
+	[Fact]
+	public void ExperienceFromACollectedHandRaisesTheLevelAndItsRewardIsPaid()
+	{
+		Build(Solitaire.GameType.SOLO);
+		LevelUpWindow window = Window<LevelUpWindow>();
+		ProgressLevelUps levelUps = new GameObject("levelUps").AddComponent<ProgressLevelUps>();
+		NotificationCenter.DefaultCenter.AddObserver(levelUps, "OnLevelUp");
+		new GameObject("duels").AddComponent<DuelsResultsManager>().enabled = false;
+		App.Player.experience = 190;
+		table.startGame();
+		PlayerLoop.RunSeconds(2);
+		Tap(Lay(table.playStacks[1], 0));
+		decimal credits = App.Player.credits;
+
+		table.cashOutSolo();
+		PlayerLoop.RunSeconds(1);
+		Assert.True(table.WinningsWindow.activeSelf);
+		table.applyAfterWinnings();
+		PlayerLoop.RunSeconds(2);
+		Assert.Equal(2, App.Player.level);
+		Assert.Equal(45m, App.Player.experience);
+		Assert.Equal(credits + 5, App.Player.credits);
+		Assert.Equal(1, levelUps.count);
+		Assert.True(window.gameObject.activeSelf);
+		Assert.Equal("2", window.levelLabel.text);
+		Assert.Equal("2", table.uiController.levelLabel.text);
+
+		int powerups = App.Player.Properties.getPowerupTotalQuantity();
+		NotificationCenter.DefaultCenter.PostNotification(null, "CollectLevelReward");
+		Assert.Equal(credits + 5 + 50, App.Player.credits);
+		Assert.Equal(powerups + 3, App.Player.Properties.getPowerupTotalQuantity());
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void ABigWinPaysTheDeckOnceAndMovesThePostcardOn()
+	{
+		PlayerProgress.resetData();
+		Build(Solitaire.GameType.SOLO);
+		table.playerProgressWindow = Postcards();
+		table.startGame();
+		PlayerLoop.RunSeconds(2);
+		decimal credits = App.Player.credits;
+		for (int s = 0; s < 4; s++)
+			for (int n = s * 13; n < s * 13 + 13 && n < 50; n++) Lay(table.foundationStacks[s], n);
+		Lay(table.playStacks[0], 51);
+
+		Tap(Lay(table.playStacks[1], 50));
+		Assert.Equal(credits + 52 * 5, App.Player.credits);
+		PlayerLoop.RunSeconds(1);
+		Assert.True(table.bigWinWindow.activeSelf);
+		table.cashOutSolo();
+		PlayerLoop.RunSeconds(3);
+		Assert.Equal(credits + 52 * 5, App.Player.credits);
+		Assert.Equal(165m, App.Player.experience);
+		Assert.Equal(1, PlayerProgress.getLocationProgress("standard").locationRewards[0].progress);
+		Assert.Contains("\"p\":1,", PlayerPrefs.GetString("PlayerProgress"));
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void AFinishedPostcardShowsItsPresentNextTimeAndCollectingPaysIt()
+	{
+		PlayerProgress.resetData();
+		StartApp();
+		Popups();
+		LocationProgress standard = PlayerProgress.getLocationProgress("standard");
+		standard.setForLevelUp();
+		PlayerProgressPopup postcards = Postcards();
+
+		postcards.addProgress(1, 150);
+		PlayerLoop.RunSeconds(3);
+		Assert.Equal(15, standard.locationRewards[0].progress);
+		Assert.Same(standard.locationRewards[0], standard.getReadyReward());
+		Assert.False(postcards.presentGroup.activeSelf);
+
+		postcards.gameObject.SetActive(false);
+		postcards.gameObject.SetActive(true);
+		PlayerLoop.RunSeconds(1);
+		Assert.True(postcards.presentGroup.activeSelf);
+		Assert.Null(standard.getReadyReward());
+		int freeCards = App.Player.Properties.freeCards, powerups = App.Player.Properties.getPowerupTotalQuantity();
+		postcards.SendMessage("CollectPresent");
+		Assert.True(App.Player.Properties.freeCards == freeCards + 10 ^ App.Player.Properties.getPowerupTotalQuantity() == powerups + 25);
+		Assert.False(postcards.presentGroup.activeSelf);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void APowerupLockedBelowItsLevelIsNeverDrawnAndIsDrawnOnceTheLevelIsReached()
+	{
+		Build(Solitaire.GameType.SOLO);
+		Window<LevelUpWindow>();
+		FeatureLocker locker = Filled<FeatureLocker>();
+		for (int i = 1; i < 5; i++) locker.featureList.Add(new FeatureLocker.LockedFeature { featureName = Solitaire.POWERUPS_FEATURE_NAMES[i], unlockLevel = 2 });
+		App.Player.Properties.powerups.Clear();
+
+		Solitaire.AddPowerups(20, false, 128, false);
+		Assert.Equal(20, App.Player.Properties.getPowerupQuantity("reveal"));
+		table.expGainLevelUpStuff(200);
+		Assert.Equal(2, App.Player.level);
+		Solitaire.AddPowerups(40, false, 128, false);
+		Assert.NotEqual(60, App.Player.Properties.getPowerupQuantity("reveal"));
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+}
