@@ -19,8 +19,6 @@ public abstract class ServerAreaTest : EngineTest, IDisposable
 
 	protected ServerAreaTest()
 	{
-		// A new start in this process: PurchasesHandler's static flag would keep the new handler from registering.
-		typeof(PurchasesHandler).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		port = ((IPEndPoint)probe.LocalEndpoint).Port;
