@@ -4,22 +4,8 @@
  */
 using UnityEngine;
 
-public abstract class AbstractWindowsManager : MonoBehaviour
+public abstract class AbstractWindowsManager : MonoSingleton<AbstractWindowsManager>
 {
-	private static AbstractWindowsManager _instance;
-
-	public static AbstractWindowsManager Instance
-	{
-		get
-		{
-			if (_instance == null)
-			{
-				_instance = FindObjectOfType(typeof(AbstractWindowsManager)) as AbstractWindowsManager;
-			}
-			return _instance;
-		}
-	}
-
 	public virtual void AddToQueue(GameObject window)
 	{
 	}

@@ -28,20 +28,18 @@ namespace UnityEngine
 		}
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		static int loadedLevel;
 		public static string loadedLevelName { get; private set; } = "";
 
 		// No scene is loaded here: the level becomes current at the end of the frame and OnLevelWasLoaded goes to every behaviour.
 		public static void LoadLevel(string name) { Debug.Log("LoadLevel: " + name); pendingLevel = name; pendingIndex = 0; }
 		public static void LoadLevel(int index) { Debug.Log("LoadLevel: " + index); pendingLevel = index.ToString(); pendingIndex = index; }
-		internal static void Reset() { pendingLevel = null; loadedLevelName = ""; loadedLevel = 0; }
+		internal static void Reset() { pendingLevel = null; loadedLevelName = ""; }
 		internal static void FinishLoad()
 		{
 			if (pendingLevel == null) return;
 			loadedLevelName = pendingLevel;
-			loadedLevel = pendingIndex;
 			pendingLevel = null;
-			PlayerLoop.SendAll("OnLevelWasLoaded", loadedLevel);
+			PlayerLoop.SendAll("OnLevelWasLoaded", pendingIndex);
 		}
 
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }

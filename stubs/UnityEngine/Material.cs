@@ -7,10 +7,7 @@ namespace UnityEngine
 	{
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-		public void SetTextureOffset(string propertyName, Vector2 offset)
-		{
-			offsets = new Dictionary<string, Vector2>(offsets);
-			offsets[propertyName] = offset;
-		}
+		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
+		internal override void Cloned() { offsets = new Dictionary<string, Vector2>(offsets); }
 	}
 }

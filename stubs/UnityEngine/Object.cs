@@ -25,6 +25,8 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
 		internal virtual void Kill() { destroyed = true; }
+		// A copy made by Instantiate takes its own copies of what it must not share with the original.
+		internal virtual void Cloned() { }
 
 		public static void Destroy(Object obj) { if (!Dead(obj)) PlayerLoop.destroys.Add(obj); }
 		public static void DestroyImmediate(Object obj) { if (!Dead(obj)) obj.Kill(); }
@@ -69,6 +71,7 @@ namespace UnityEngine
 				Object copy = (Object)original.MemberwiseClone();
 				copy.id = ++lastId;
 				copy.name = original.name + "(Clone)";
+				copy.Cloned();
 				if (copy is ScriptableObject) PlayerLoop.assets.Add((ScriptableObject)copy);
 				return copy;
 			}

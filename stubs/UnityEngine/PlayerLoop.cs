@@ -86,11 +86,10 @@ namespace UnityEngine
 			Exceptions.Clear();
 		}
 
-		internal static void Stop(MonoBehaviour mb, string name)
+		internal static void Stop(Behaviour b, string name)
 		{
-			foreach (Coroutine c in routines) if (c.owner == mb && (name == null || c.name == name)) c.done = true;
+			foreach (Coroutine c in routines) if (c.owner == b && (name == null || c.name == name)) c.done = true;
 		}
-		internal static void Stop(Behaviour b, string name) { if (b is MonoBehaviour) Stop((MonoBehaviour)b, name); }
 
 		internal static void Report(Exception e)
 		{

@@ -6,9 +6,8 @@ namespace UnityEngine
 	{
 		int w, h;
 		Color[] pixels;
-		Texture2D owner;
 		public Texture2D(int width, int height) { Resize(width, height); }
-		void Resize(int width, int height) { w = width; h = height; pixels = new Color[w * h]; owner = this; }
+		void Resize(int width, int height) { w = width; h = height; pixels = new Color[w * h]; }
 		public override int width { get { return w; } }
 		public override int height { get { return h; } }
 
@@ -16,10 +15,10 @@ namespace UnityEngine
 		public void SetPixel(int x, int y, Color color)
 		{
 			if (x < 0 || y < 0 || x >= w || y >= h) return;
-			if (owner != this) { pixels = (Color[])pixels.Clone(); owner = this; }
 			pixels[y * w + x] = color;
 		}
 		public void Apply() { }
+		internal override void Cloned() { pixels = (Color[])pixels.Clone(); }
 
 		public bool LoadImage(byte[] data)
 		{

@@ -26,15 +26,14 @@ namespace UnityEngine
 			get { return parentT == null ? rot : parentT.rotation * rot; }
 			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
-		public Vector3 lossyScale { get { return parentT == null ? scale : Mul(parentT.lossyScale, scale); } }
+		public Vector3 lossyScale { get { return parentT == null ? scale : Vector3.Scale(parentT.lossyScale, scale); } }
 
-		static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 		static Vector3 Div(Vector3 a, Vector3 b) { return new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z)); }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
-			p = pos + rot * Mul(scale, p);
+			p = pos + rot * Vector3.Scale(scale, p);
 			return parentT == null ? p : parentT.TransformPoint(p);
 		}
 		public Vector3 InverseTransformPoint(Vector3 p)

@@ -20,7 +20,6 @@ namespace UnityEngine
 		// With data it is a POST of those bytes, the headers going on the request or its content.
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
 			if (postData != null) req.Content = new ByteArrayContent(postData);
 			if (headers != null)
@@ -50,7 +49,6 @@ namespace UnityEngine
 			catch (Exception e) { err = e.Message; }
 		}
 
-		readonly string url;
 		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { return isDone ? err : null; } }
 		public byte[] bytes { get { return isDone ? data : new byte[0]; } }
