@@ -6,16 +6,14 @@ public class AdsTests : EngineTest
 {
 	static GameObject AdWindow(Transform root)
 	{
-		GameObject window = BonusTests.Go("DelayedShowAds", root, false);
-		window.AddComponent<DelayedShowAds>();
-		return window;
+		return Window<DelayedShowAds>(root).gameObject;
 	}
 
 	[Fact]
 	public void ClosingTheStoreOutOfCreditsAsksForAnInterstitialAndGoesOnWhenNoneIsAvailable()
 	{
 		StartApp();
-		GameObject window = AdWindow(BonusTests.PopupRoot());
+		GameObject window = AdWindow(BonusTests.LobbyPopupRoot());
 		new GameObject("ooc").AddComponent<OOCFlow>();
 		int ads = App.Player.AdsCount;
 
@@ -43,8 +41,7 @@ public class AdsTests : EngineTest
 	public void HandEndInterstitialsComeEveryNthHandAsTheKnobsSayAndNeverForNoAdsBuyers()
 	{
 		StartApp();
-		GameObject window = AdWindow(BonusTests.PopupRoot());
-		AdsWrapper.gamesPlayed = 0;
+		GameObject window = AdWindow(BonusTests.LobbyPopupRoot());
 		int ads = App.Player.AdsCount;
 		Assert.Equal(new[] { 0, 0, 0, 0, 1, 1 }, Enumerable.Range(0, 6).Select(i => { EndOfHand(window); return App.Player.AdsCount - ads; }));
 
@@ -69,26 +66,24 @@ public class AdsTests : EngineTest
 	public void WithNoRewardedVideoTheUpsellOffersPurchasesAndWatchingGivesNoReward()
 	{
 		StartApp();
-		GameObject upsell = BonusTests.Go("upsell", null, false);
-		GameObject purchases = BonusTests.Go("purchases", upsell.transform);
+		GameObject upsell = Go("upsell", null, false);
+		GameObject purchases = Go("purchases", upsell.transform);
 		purchases.AddComponent<ScalePurchaseOnShow>();
-		Set(upsell.AddComponent<Upsell>(), "EarnMoreVideosPrefab", BonusTests.Go("earn more videos"));
+		Set(upsell.AddComponent<Upsell>(), "EarnMoreVideosPrefab", Go("earn more videos"));
 		upsell.SetActive(true);
 		Assert.False(AdsWrapper.VideoRewardsAvailable());
 		Assert.True(purchases.activeSelf);
 		Assert.False(upsell.transform.Find("earn more videos(Clone)").gameObject.activeSelf);
 
-		GameObject popup = BonusTests.Go("watch videos", BonusTests.PopupRoot());
+		GameObject popup = Go("watch videos", BonusTests.LobbyPopupRoot());
 		popup.AddComponent<WatchVideosPopupStandalone>();
 		int rewards = 0;
 		AdsWrapper.RewardedVideosCallback = () => rewards++;
-		BonusTests.Go("watch", popup.transform).AddComponent<WatchVideoButton>().SendMessage("OnClick");
+		Go("watch", popup.transform).AddComponent<WatchVideoButton>().SendMessage("OnClick");
 		PlayerLoop.RunSeconds(1);
 		Assert.False(popup.activeSelf);
 		Assert.True(AdsWrapper.ShowingVideoAd);
 		Assert.Equal(0, rewards);
 		Assert.Empty(PlayerLoop.Exceptions);
-		AdsWrapper.RewardedVideosCallback = null;
-		Solitaire.hasWatchedAd = AdsWrapper.ShowingVideoAd = false;
 	}
 }

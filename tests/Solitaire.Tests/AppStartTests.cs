@@ -6,8 +6,7 @@ public class AppStartTests : EngineTest
 	[Fact]
 	public void StartMakesTheComponentsLoadsThePlayerAndPostsDataLoaded()
 	{
-		Observer observer = new GameObject("observer").AddComponent<Observer>();
-		NotificationCenter.DefaultCenter.AddObserver(observer, SolitaireApp.EVENT_ON_DATA_LOADED);
+		Observer observer = Observer.Of(SolitaireApp.EVENT_ON_DATA_LOADED);
 
 		StartApp();
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using pririto.plugins;
 using UnityEngine;
@@ -28,35 +27,19 @@ public class BonusTests : EngineTest
 
 	static void Near(DateTime expected, DateTime actual) { Assert.InRange((actual - expected).TotalSeconds, -2, 2); }
 
-	internal static GameObject Go(string name, Transform parent = null, bool active = true)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(active);
-		if (parent != null) go.transform.parent = parent;
-		return go;
-	}
-
-	// The lobby's popup root (the Monolith prefab's ConnectionlessPopupManager, holding the powerups receipt), its window queue and sounds.
-	internal static Transform PopupRoot()
+	// The lobby's popup root and window queue (see PopupRoot), holding the powerups receipt, with the lobby's sounds and more-games bonus.
+	internal static Transform LobbyPopupRoot()
 	{
 		new GameObject("sounds").AddComponent<SoundManager>();
 		new GameObject("more games").AddComponent<MoreGamesBonusManager>();
-		typeof(Monolith).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new GameObject("monolith").AddComponent<Monolith>());
-		GameObject root = new GameObject("popups");
-		root.AddComponent<ConnectionlessPopupManager>();
-		PowerupsReceipt receipt = Go("receipt", root.transform, false).AddComponent<PowerupsReceipt>();
-		Set(receipt, "displays", Solitaire.POWERUP_NAMES.Select(id => { PowerupDisplay d = Go(id).AddComponent<PowerupDisplay>(); Set(d, "powerId", id); return d; }).ToArray());
-		Set(receipt, "creepers", new FeatureCreeper[0]);
-		GameObject queue = Go("windows", null, false);
-		OtherWindowsManager manager = queue.AddComponent<OtherWindowsManager>();
-		foreach (string f in new[] { "backgroundFull", "backgroundBanner", "backgroundClickStop" }) Set(manager, f, Go(f));
-		queue.SetActive(true);
-		return root.transform;
+		Transform root = PopupRoot();
+		Receipt(root);
+		return root;
 	}
 
 	static PostLoadCollectBonus WelcomeBackPopup(Transform root)
 	{
-		PostLoadCollectBonus popup = Go("PostLoadCollectBonus", root, false).AddComponent<PostLoadCollectBonus>();
+		PostLoadCollectBonus popup = Window<PostLoadCollectBonus>(root);
 		foreach (string f in new[] { "loginBonusAmountLabel", "VIPBonusAmountLabel", "VIPBonusLevelLabel", "moreGamesBonusAmountLabel", "moreGamesInstallLabel", "totalBonusAmountLabel", "PowerupAmtLabel" })
 			Set(popup, f, Go(f).AddComponent<UILabel>());
 		foreach (string f in new[] { "VIPGroup", "moreGamesGroup", "tapBonusGroup" }) Set(popup, f, Go(f));
@@ -68,7 +51,7 @@ public class BonusTests : EngineTest
 	public void WelcomeBackPopupCollectsTheReadyBonusRestartsTheTimerAndSchedulesTheNextNotification()
 	{
 		StartApp();
-		PostLoadCollectBonus popup = WelcomeBackPopup(PopupRoot());
+		PostLoadCollectBonus popup = WelcomeBackPopup(LobbyPopupRoot());
 		new GameObject("login").AddComponent<LoginManager>();
 		PlayerLoop.RunSeconds(1);
 		Assert.True(popup.gameObject.activeSelf);
@@ -99,7 +82,7 @@ public class BonusTests : EngineTest
 		App.Player.level = 7;
 		new GameObject("installed apps").AddComponent<InstalledAppsPlugin>().gameObject.SendMessage("OnInstalledApps",
 			"{\"games\":[" + string.Join(",", new[] { true, true, false }.Select((on, i) => "{\"name\":\"g" + i + "\",\"package_name\":\"p" + i + "\",\"asset\":\"a\",\"installed\":" + (on ? "true" : "false") + "}")) + "]}", SendMessageOptions.RequireReceiver);
-		PostLoadCollectBonus popup = WelcomeBackPopup(PopupRoot());
+		PostLoadCollectBonus popup = WelcomeBackPopup(LobbyPopupRoot());
 		new GameObject("login").AddComponent<LoginManager>();
 		PlayerLoop.RunSeconds(1);
 		int bonus = Economy.periodicCreditBonus + 2 * MoreGamesBonusManager.amountPerInstall;
@@ -111,7 +94,6 @@ public class BonusTests : EngineTest
 		Assert.Equal(credits + bonus, App.Player.credits);
 		Assert.False(MoreGamesBonusManager.CanCollect);
 		Assert.Empty(PlayerLoop.Exceptions);
-		InstalledAppsPlugin.PackagesToCheck = new InstalledAppsPlugin.GameApp[0];
 	}
 
 	[Fact]

@@ -107,7 +107,7 @@ public class ClubsAndDuelsTests : ServerAreaTest
 		Assert.Equal(95, duels.opponentTime.TotalSeconds);
 		Assert.Equal("30", score.text);
 
-		DuelsResultsPopup popup = Window<DuelsResultsPopup>(PopupRoot());
+		DuelsResultsPopup popup = Window<DuelsResultsPopup>(PopupRoot(queueRuns: false));
 		popup.opponentLabel = new GameObject("opponent").AddComponent<UILabel>();
 		popup.opponentAvatarSprite = new GameObject("avatar").AddComponent<UISprite>();
 		popup.avatarAtlas = atlas;

@@ -3,12 +3,6 @@ using Xunit;
 
 public class ProgressTests : TableScene
 {
-	class ProgressLevelUps : MonoBehaviour
-	{
-		public int count;
-		void OnLevelUp(Notification n) { count++; }
-	}
-
 	// The postcards popup: two maps of twenty steps, the last one holding the present; the walker's
 	// tween moves it on a step at a time.
 	static PlayerProgressPopup Postcards()
@@ -40,8 +34,7 @@ public class ProgressTests : TableScene
 	{
 		Build(Solitaire.GameType.SOLO);
 		LevelUpWindow window = Window<LevelUpWindow>();
-		ProgressLevelUps levelUps = new GameObject("levelUps").AddComponent<ProgressLevelUps>();
-		NotificationCenter.DefaultCenter.AddObserver(levelUps, "OnLevelUp");
+		Observer levelUps = Observer.Of("OnLevelUp");
 		new GameObject("duels").AddComponent<DuelsResultsManager>().enabled = false;
 		App.Player.experience = 190;
 		table.startGame();
@@ -72,7 +65,6 @@ public class ProgressTests : TableScene
 	[Fact]
 	public void ABigWinPaysTheDeckOnceAndMovesThePostcardOn()
 	{
-		PlayerProgress.resetData();
 		Build(Solitaire.GameType.SOLO);
 		table.playerProgressWindow = Postcards();
 		table.startGame();
@@ -98,7 +90,6 @@ public class ProgressTests : TableScene
 	[Fact]
 	public void AFinishedPostcardShowsItsPresentNextTimeAndCollectingPaysIt()
 	{
-		PlayerProgress.resetData();
 		StartApp();
 		Popups();
 		LocationProgress standard = PlayerProgress.getLocationProgress("standard");

@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
 // Runs each test against its own game server stand-in on a free port, never the default one.
-public abstract class ServerAreaTest : EngineTest, IDisposable
+public abstract class ServerAreaTest : EngineTest
 {
 	readonly string savedPort = Environment.GetEnvironmentVariable("SOLITAIRE_SERVER_PORT");
 	readonly GameServer.Server server = new GameServer.Server();
@@ -28,7 +27,7 @@ public abstract class ServerAreaTest : EngineTest, IDisposable
 
 	protected void StartServer() { server.Start(port); serverRunning = true; }
 
-	public new void Dispose()
+	public override void Dispose()
 	{
 		base.Dispose();
 		if (serverRunning) server.Stop();
@@ -52,37 +51,6 @@ public abstract class ServerAreaTest : EngineTest, IDisposable
 		Assert.True(PlayerLoop.RunUntil(() => App.initialServerCallDone, 5f));
 		return app;
 	}
-
-	// The Monolith prefab's popup root (ConnectionlessPopupManager) and its window queue.
-	protected static Transform PopupRoot()
-	{
-		typeof(Monolith).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new GameObject("monolith").AddComponent<Monolith>());
-		GameObject root = new GameObject("popups");
-		root.AddComponent<ConnectionlessPopupManager>();
-		new GameObject("windows").AddComponent<OtherWindowsManager>().enabled = false;
-		return root.transform;
-	}
-
-	protected static T Window<T>(Transform root) where T : Component
-	{
-		GameObject window = new GameObject(typeof(T).Name);
-		window.SetActive(false);
-		window.transform.parent = root;
-		return window.AddComponent<T>();
-	}
-
-	public class Notes : MonoBehaviour
-	{
-		public List<string> names = new List<string>();
-		public static Notes Observe(params string[] names)
-		{
-			Notes notes = new GameObject("notes").AddComponent<Notes>();
-			foreach (string name in names) NotificationCenter.DefaultCenter.AddObserver(notes, name);
-			return notes;
-		}
-		void OnServerUpdate() { names.Add("OnServerUpdate"); }
-		void OnServerFailed() { names.Add("OnServerFailed"); }
-	}
 }
 
 public class ServerTests : ServerAreaTest
@@ -95,11 +63,11 @@ public class ServerTests : ServerAreaTest
 		Assert.NotEqual(" ", App.Player.id);
 		Assert.NotEqual("00-00-00", App.Player.support);
 
-		Notes notes = Notes.Observe("OnServerUpdate");
+		Observer notes = Observer.Of("OnServerUpdate");
 		App.Player.level = 7;
 		App.Player.SetCredits(123456);
 		ServerHandler.Instance.RequestDataFlush();
-		Assert.True(PlayerLoop.RunUntil(() => notes.names.Count == 1, 5f));
+		Assert.True(PlayerLoop.RunUntil(() => notes.count == 1, 5f));
 
 		Assert.Equal(7, App.Player.level);
 		Assert.Equal(123456m, App.Player.credits);
@@ -115,12 +83,12 @@ public class ServerTests : ServerAreaTest
 	{
 		StartServer();
 		StartSyncedApp();
-		Notes notes = Notes.Observe("OnServerUpdate");
+		Observer notes = Observer.Of("OnServerUpdate");
 		App.Player.level = 3;
 		ServerHandler.Instance.RequestDataFlush();
 		App.Player.level = 4;
 		ServerHandler.Instance.RequestDataFlush();
-		Assert.True(PlayerLoop.RunUntil(() => notes.names.Count == 2, 5f));
+		Assert.True(PlayerLoop.RunUntil(() => notes.count == 2, 5f));
 		JsonObject stored = Call("POST", "/api/players", "{\"id\":\"" + App.Player.id + "\"}");
 		Assert.Equal(4, (int)stored["player"]["level"]);
 	}
@@ -131,9 +99,9 @@ public class ServerTests : ServerAreaTest
 		StartServer();
 		StartSyncedApp();
 		Call("POST", "/api/players/" + App.Player.id + "/awards", "{\"id\":\"gift-1\",\"kind\":\"credits\",\"amount\":500}");
-		Notes notes = Notes.Observe("OnServerUpdate");
+		Observer notes = Observer.Of("OnServerUpdate");
 		ServerHandler.Instance.RequestDataFlush();
-		Assert.True(PlayerLoop.RunUntil(() => notes.names.Count == 1, 5f));
+		Assert.True(PlayerLoop.RunUntil(() => notes.count == 1, 5f));
 		decimal credits = App.Player.credits;
 
 		ServerHandler.Instance.CashOutAward("gift-1");
@@ -141,7 +109,7 @@ public class ServerTests : ServerAreaTest
 		Assert.Equal(credits + 500, App.Player.credits);
 
 		ServerHandler.Instance.RequestDataFlush();
-		Assert.True(PlayerLoop.RunUntil(() => notes.names.Count == 2, 5f));
+		Assert.True(PlayerLoop.RunUntil(() => notes.count == 2, 5f));
 		Assert.DoesNotContain(ServerHandler.Awards, a => a.id == "gift-1");
 		Assert.Equal(credits + 500, App.Player.credits);
 		Assert.Empty(PlayerLoop.Exceptions);
@@ -154,7 +122,7 @@ public class ServerTests : ServerAreaTest
 		JsonObject saved = (JsonObject)Call("POST", "/api/players", "{\"level\":9,\"experience_bind\":\"40\",\"credits\":4242,\"keys\":6}")["player"];
 		StartSyncedApp();
 		string id = App.Player.id;
-		Transform root = PopupRoot();
+		Transform root = PopupRoot(queueRuns: false);
 		ErrorPopup error = Window<ErrorPopup>(root);
 		error.messageLabel = new GameObject("message").AddComponent<UILabel>();
 		SuccessProgressPopup success = Window<SuccessProgressPopup>(root);
@@ -201,9 +169,9 @@ public class ServerTests : ServerAreaTest
 	[Fact]
 	public void WithTheServerDownTheGameRunsAndSyncsOnceItIsBack()
 	{
-		Notes notes = Notes.Observe("OnServerFailed");
+		Observer notes = Observer.Of("OnServerFailed");
 		StartApp(0.1f);
-		Assert.True(PlayerLoop.RunUntil(() => notes.names.Count == 1, 5f));
+		Assert.True(PlayerLoop.RunUntil(() => notes.count == 1, 5f));
 		Assert.False(App.ApiRequester.Reachable());
 		PlayerLoop.RunSeconds(2f);
 		Assert.False(App.initialServerCallDone);

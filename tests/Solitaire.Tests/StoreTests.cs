@@ -6,15 +6,8 @@ using Xunit;
 
 public class StoreTests : EngineTest
 {
-	public class StoreObserver : MonoBehaviour
-	{
-		public List<string> posts = new List<string>();
-		void OnStoreOpened() { posts.Add("OnStoreOpened"); }
-		void OnPurchaseCompleted() { posts.Add("OnPurchaseCompleted"); }
-	}
-
 	GameObject failedWindow, storeWindow;
-	StoreObserver observer;
+	Observer observer;
 	UILabel vipLevel, vipPoints;
 
 	void StartStore()
@@ -30,49 +23,39 @@ public class StoreTests : EngineTest
 		store.SetActive(false);
 		StoreViewUI ui = store.AddComponent<StoreViewUI>();
 		Set(ui, "statViewReplicator", store.AddComponent<StatViewReplicator>());
-		Set(ui, "StoreCamera", Child(store, "StoreCamera", true).AddComponent<Camera>());
-		storeWindow = Child(store, "StoreWindow", true);
+		Set(ui, "StoreCamera", Go("StoreCamera", store.transform).AddComponent<Camera>());
+		storeWindow = Go("StoreWindow", store.transform);
 		storeWindow.AddComponent<StoreWindow>();
 		Set(ui, "storeWindow", storeWindow);
-		failedWindow = Child(store, "PurchaseFailed", false);
+		failedWindow = Go("PurchaseFailed", store.transform, false);
 		Set(ui, "purchaseFailedMessage", failedWindow);
 		store.AddComponent<StoreWindowManager>();
 		store.AddComponent<StoreController>();
-		StoreTabs tabs = Child(store, "Tabs", false).AddComponent<StoreTabs>();
+		StoreTabs tabs = Go("Tabs", store.transform, false).AddComponent<StoreTabs>();
 		tabs.tabContentsRoot = tabs.transform;
 		Set(ui, "storeTabs", tabs);
-		StoreReceiptQueue receipts = Child(store, "Receipts", false).AddComponent<StoreReceiptQueue>();
+		StoreReceiptQueue receipts = Go("Receipts", store.transform, false).AddComponent<StoreReceiptQueue>();
 		Set(receipts, "queue", new List<ConsumableAmountPair>());
 		Set(ui, "storeReceiptQueue", receipts);
-		VipStatusWindow vip = Child(store, "VipStatus", false).AddComponent<VipStatusWindow>();
-		Set(vip, "vipLevelLabel", vipLevel = Child(vip.gameObject, "Level", true).AddComponent<UILabel>());
-		Set(vip, "vipPointsLabel", vipPoints = Child(vip.gameObject, "Points", true).AddComponent<UILabel>());
+		VipStatusWindow vip = Go("VipStatus", store.transform, false).AddComponent<VipStatusWindow>();
+		Set(vip, "vipLevelLabel", vipLevel = Go("Level", vip.transform).AddComponent<UILabel>());
+		Set(vip, "vipPointsLabel", vipPoints = Go("Points", vip.transform).AddComponent<UILabel>());
 		Set(ui, "vipStatusWindow", vip);
-		ScratchCard card = ui.scratchCard = Child(store, "ScratchCard", false).AddComponent<ScratchCard>();
-		card.currencyEmitter = Child(card.gameObject, "Currency", true).AddComponent<ParticleSystem>();
-		card.confettiEmitter = Child(card.gameObject, "Confetti", true).AddComponent<ParticleSystem>();
-		card.cardBG = Child(card.gameObject, "Card", true).AddComponent<UITexture>();
-		card.uiTexture = Child(card.gameObject, "Scratch", true).AddComponent<UITexture>();
-		card.instantUpsellButton = Child(card.gameObject, "Upsell", true);
-		card.closeButtonLabel = Child(card.gameObject, "Close", true).AddComponent<UILabel>();
-		card.rewardLabel = Child(card.gameObject, "Reward", true).AddComponent<UILabel>();
+		ScratchCard card = ui.scratchCard = Go("ScratchCard", store.transform, false).AddComponent<ScratchCard>();
+		card.currencyEmitter = Go("Currency", card.transform).AddComponent<ParticleSystem>();
+		card.confettiEmitter = Go("Confetti", card.transform).AddComponent<ParticleSystem>();
+		card.cardBG = Go("Card", card.transform).AddComponent<UITexture>();
+		card.uiTexture = Go("Scratch", card.transform).AddComponent<UITexture>();
+		card.instantUpsellButton = Go("Upsell", card.transform);
+		card.closeButtonLabel = Go("Close", card.transform).AddComponent<UILabel>();
+		card.rewardLabel = Go("Reward", card.transform).AddComponent<UILabel>();
 		card.prizeGroup = new GameObject[5];
 		GameColorTheme theme = ScriptableObject.CreateInstance<GameColorTheme>();
 		theme.ScratchLayerTexture = new Texture2D(2, 2);
 		typeof(GameColorTheme).GetField("_currentGameColorTheme", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, theme);
 		store.SetActive(true);
 
-		observer = new GameObject("observer").AddComponent<StoreObserver>();
-		NotificationCenter.DefaultCenter.AddObserver(observer, "OnStoreOpened");
-		NotificationCenter.DefaultCenter.AddObserver(observer, "OnPurchaseCompleted");
-	}
-
-	static GameObject Child(GameObject parent, string name, bool active)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.SetActive(active);
-		return go;
+		observer = Observer.Of("OnStoreOpened", "OnPurchaseCompleted");
 	}
 
 	static void Buy(string sku)
@@ -103,8 +86,8 @@ public class StoreTests : EngineTest
 
 		Assert.True(failedWindow.activeSelf);
 		Assert.False(storeWindow.activeSelf);
-		Assert.Contains("OnStoreOpened", observer.posts);
-		Assert.DoesNotContain("OnPurchaseCompleted", observer.posts);
+		Assert.Contains("OnStoreOpened", observer.names);
+		Assert.DoesNotContain("OnPurchaseCompleted", observer.names);
 		Assert.Equal(credits, App.Player.credits);
 		Assert.Equal(0f, App.Player.TotalPurchase);
 		Assert.Empty(PlayerLoop.Exceptions);
@@ -121,7 +104,7 @@ public class StoreTests : EngineTest
 		Assert.Equal(credits + 1000 + 2000, App.Player.credits);
 		Assert.Equal(1.99f, App.Player.TotalPurchase);
 		Assert.Equal(180, App.Player.VipPonts);
-		Assert.Contains("OnPurchaseCompleted", observer.posts);
+		Assert.Contains("OnPurchaseCompleted", observer.names);
 		Assert.Equal("1", vipLevel.text);
 		Assert.Equal("+180", vipPoints.text);
 		Assert.Empty(PlayerLoop.Exceptions);
@@ -160,7 +143,7 @@ public class StoreTests : EngineTest
 		Assert.Equal(credits, App.Player.credits);
 		Assert.Equal(9.99f, App.Player.TotalPurchase);
 		Assert.Equal(915, App.Player.VipPonts);
-		Assert.Contains("OnPurchaseCompleted", observer.posts);
+		Assert.Contains("OnPurchaseCompleted", observer.names);
 		Assert.Empty(PlayerLoop.Exceptions);
 	}
 

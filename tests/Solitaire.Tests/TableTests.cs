@@ -81,34 +81,18 @@ public abstract class TableScene : EngineTest
 		return card;
 	}
 
-	// The popup windows' root and queue, with the monolith that holds them already loaded.
+	// The popup windows' root and queue (see PopupRoot), holding the powerups receipt.
 	protected static ConnectionlessPopupManager Popups()
 	{
-		typeof(Monolith).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new GameObject("monolith").AddComponent<Monolith>());
-		GameObject queue = new GameObject("queue");
-		queue.SetActive(false);
-		OtherWindowsManager windows = queue.AddComponent<OtherWindowsManager>();
-		foreach (string f in new[] { "backgroundFull", "backgroundBanner", "backgroundClickStop" }) Set(windows, f, new GameObject(f));
-		queue.SetActive(true);
-		ConnectionlessPopupManager popups = new GameObject("popups").AddComponent<ConnectionlessPopupManager>();
-		PowerupsReceipt receipt = Window<PowerupsReceipt>();
-		PowerupDisplay[] displays = new PowerupDisplay[5];
-		for (int i = 0; i < 5; i++)
-		{
-			displays[i] = new GameObject(Solitaire.POWERUP_NAMES[i]).AddComponent<PowerupDisplay>();
-			Set(displays[i], "powerId", Solitaire.POWERUP_NAMES[i]);
-		}
-		Set(receipt, "displays", displays);
-		return popups;
+		Transform root = PopupRoot();
+		Receipt(root);
+		return root.GetComponent<ConnectionlessPopupManager>();
 	}
 
 	// A popup window of type T among the popups, closed until the game opens it.
 	protected static T Window<T>() where T : Component
 	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		go.transform.parent = UnityEngine.Object.FindObjectOfType<ConnectionlessPopupManager>().transform;
-		T c = go.AddComponent<T>();
+		T c = Window<T>(UnityEngine.Object.FindObjectOfType<ConnectionlessPopupManager>().transform);
 		Fill(c, 0);
 		return c;
 	}
