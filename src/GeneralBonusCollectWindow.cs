@@ -113,6 +113,7 @@ public class GeneralBonusCollectWindow : MonoBehaviour
         }
         else
         {
+            currentState = States.COUNTER;
             var trueEndTime = lastCollected.AddSeconds(BonusRefresh);
             var remainingTime = trueEndTime - DateTime.UtcNow;
 

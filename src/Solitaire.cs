@@ -360,6 +360,7 @@ public class Solitaire : MonoBehaviour
 		{
 			if (gameType == GameType.SOLO){
 				countUpCashPayoutDelay = 2.5f;
+				calcBetAmounts();
 				SetTenPercentBet();
 			}else{
 				countUpCashPayoutDelay = 0;

@@ -115,8 +115,8 @@ public class VipRecognitionFriday : MonoBehaviour
 
 	private void DoAsync()
 	{
-		Initialize();
 		isAsyncing = true;
+		Initialize();
 	}
 	private void OnDataReady()
 	{

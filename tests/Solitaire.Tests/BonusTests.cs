@@ -238,6 +238,22 @@ public class BonusTests : EngineTest
 
 		PlayerLoop.RunFrames(30);
 		Assert.Equal(0, pips.Count(p => p.activeSelf));
+		window.CollectCredits();
+		Assert.Equal(credits + 3 * Economy.periodicCreditBonus, App.Player.credits);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void TheVipFridayGiftDueTodayShowsOnceTheDataIsReady()
+	{
+		PlayerPrefs.SetString("player_scheduled_friday_gift", "{\"target_date\":\"" + DateTime.Now + "\",\"type\":\"NonBuyer\"}");
+		StartApp(0);
+		VIPGiftPopup popup = Window<VIPGiftPopup>(LobbyPopupRoot());
+		foreach (string f in new[] { "giftAmountLabel", "vipAmountLabel", "totalAmountLabel", "vipDescLabel" }) Set(popup, f, Go(f).AddComponent<UILabel>());
+		new GameObject("vip friday").AddComponent<VipRecognitionFriday>();
+
+		PlayerLoop.RunSeconds(1);
+		Assert.True(popup.gameObject.activeSelf);
 		Assert.Empty(PlayerLoop.Exceptions);
 	}
 }

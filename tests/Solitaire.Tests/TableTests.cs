@@ -464,6 +464,10 @@ public class TableTests : TableScene
 		Build(Solitaire.GameType.SOLO);
 		UILabel bet = table.uiController.betMainLabel[0];
 		Assert.Equal("55", bet.text);
+		table.minusBetButton();
+		Assert.Equal("55", bet.text);
+		table.plusBetButton();
+		Assert.Equal("220", bet.text);
 
 		table.betFlyout6Selected();
 		Assert.Equal("220", bet.text);
