@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaClass: a Java class on a device that is not there (see AndroidJavaObject).
+// Stand-in for UnityEngine.AndroidJavaClass: a Java class on the device that is not rebuilt here (see AndroidJavaObject).
 namespace UnityEngine
 {
 	public class AndroidJavaClass : AndroidJavaObject

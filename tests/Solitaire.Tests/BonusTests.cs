@@ -9,7 +9,7 @@ using Xunit;
 
 public class BonusTests : EngineTest
 {
-	// What a call writes to the log: without the device, LocalNotificationsPlugin logs each request there.
+	// What a call writes to the log: the device stand-in logs each of LocalNotificationsPlugin's requests there.
 	internal static string Log(Action act)
 	{
 		TextWriter old = Console.Out;
