@@ -14,6 +14,6 @@ public class GooglePlayServicesComponent : AppComponent {
 		get { return true; }
 	}
 	public override void initializeOnMainThread() {
-		
+		GameServicesPlugin.Init();
 	}
 }

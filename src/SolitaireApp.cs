@@ -173,6 +173,7 @@ public class SolitaireApp : App
 	
 	static void InitialUpdateData()
 	{
+		LeaderboardLogic.OnDataReady();
 	}
 	
 	static void UpdateData()

@@ -152,8 +152,14 @@ namespace GameServer
 			return new JsonObject { ["success"] = true, ["award"] = award };
 		}
 
+		// The game's club milestones (ClubManager): the thresholds and, at the same index, their rewards.
+		static readonly int[] MilestoneThresholds = { 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000, 2000000 };
+		static readonly int[] MilestoneRewards = { 15, 25, 50, 75, 125, 250, 750, 1250, 2500, 7500, 12500, 25000 };
+
 		// A club record per id: the sent name and avatar, and the sum of the sent contributions as its score;
-		// the reply ranks it today, with the sender as its one member and no bonuses or kudos.
+		// the reply ranks it today, with the sender as its one member and no kudos. Its current_bonus is the sum of the
+		// rewards of the milestones its stored score has reached; the rank, previous-day and MVP bonuses stay 0, as no
+		// days are kept here.
 		JsonObject PutClub(string id, JsonObject body)
 		{
 			JsonObject club;
@@ -165,7 +171,8 @@ namespace GameServer
 			reply["success"] = true;
 			reply["leaderboard_rank"] = Ranked().IndexOf(club) + 1;
 			reply["ranked_on"] = DateTime.UtcNow.ToString("yyyy-MM-dd");
-			foreach (string bonus in new[] { "rank_bonus", "current_bonus", "previous_bonus" }) reply[bonus] = 0;
+			foreach (string bonus in new[] { "rank_bonus", "previous_bonus" }) reply[bonus] = 0;
+			reply["current_bonus"] = MilestoneThresholds.Select((threshold, i) => (long)club["score"] >= threshold ? MilestoneRewards[i] : 0).Sum();
 			reply["members"] = new JsonArray(new JsonObject { ["me"] = true, ["name"] = reply["name"]?.DeepClone(), ["avatar"] = reply["avatar"]?.DeepClone(), ["vip"] = 0, ["contribution"] = reply["score"].DeepClone(), ["mvp_bonus"] = 0 });
 			reply["commendables"] = new JsonArray();
 			reply["commendations"] = new JsonArray();

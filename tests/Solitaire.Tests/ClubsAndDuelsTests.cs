@@ -27,6 +27,68 @@ public class ClubsAndDuelsTests : ServerAreaTest
 	}
 
 	[Fact]
+	public void TheMilestonesReachedSinceTheFirstSyncArePaidOnce()
+	{
+		StartServer();
+		StartSyncedApp();
+		App.Player.level = 12;
+		ClubManager.contribute(400, ContributionCondition.BIG_WIN);
+		Assert.True(PlayerLoop.RunUntil(() => ClubManager.clubScore == 400, 5f));
+		ClubManager.contribute(800, ContributionCondition.BIG_WIN);
+		Assert.True(PlayerLoop.RunUntil(() => ClubManager.clubScore == 1200, 5f));
+
+		UIClub club = Go("club", null, false).AddComponent<UIClub>();
+		club.clubReward = Go("reward").AddComponent<ClubBonusPlate>();
+		club.clubReward.nameLabel = Go("name").AddComponent<UILabel>();
+		club.clubReward.amountLabel = Go("amount").AddComponent<UILabel>();
+		club.SetBonus();
+		Assert.Equal("+40", club.clubReward.amountLabel.text);
+		decimal credits = App.Player.credits;
+		club.clubReward.CollectBonus();
+		PlayerLoop.RunSeconds(1f);
+		Assert.Equal(credits + 40, App.Player.credits);
+		club.HandleClubBonusCollect(ClubRewardType.MILESTONE);
+		Assert.Equal(credits + 40, App.Player.credits);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	// The leaderboards' weeks count from LeaderboardLogic.DAWN_OF_TIME; the board counts down to the midnight ending the week.
+	[Fact]
+	public void TheClubsBoardCountsDownTheDaysLeftInTheLeaderboardsWeek()
+	{
+		StartServer();
+		StartSyncedApp();
+		App.Player.level = 12;
+		bool? synced = null;
+		ClubManager.sync(ok => synced = ok);
+		Assert.True(PlayerLoop.RunUntil(() => synced != null, 5f));
+		int day = (DateTime.UtcNow - LeaderboardLogic.DAWN_OF_TIME).Days % 7;
+		Assert.Equal(day, (int)LeaderboardLogic.currentDay);
+
+		GameObject avatars = Go("avatars", null, false);
+		avatars.AddComponent<AvatarManager>().avatarAtlas = Go("atlas").AddComponent<UIAtlas>();
+		avatars.SetActive(true);
+		UIClubsBoard board = Go("board", null, false).AddComponent<UIClubsBoard>();
+		board.Grid = Go("grid").AddComponent<UIGrid>();
+		board.clubPlate = Plate();
+		board.timeLeft = Go("time left").AddComponent<UILabel>();
+		foreach (string f in new[] { "dailyOverlay", "hourlyOverlay", "weeklyOverlay" })
+		{
+			GameObject tab = Go(f + " tab");
+			Go("label", tab.transform).AddComponent<UILabel>();
+			Set(board, f, Go(f, tab.transform));
+		}
+		Set(board, "playerRank", Go("rank").AddComponent<UILabel>());
+		Set(board, "playerAvatarSprite", Go("avatar").AddComponent<UISprite>());
+		board.gameObject.SetActive(true);
+		PlayerLoop.RunFrame();
+
+		board.PressWeekly();
+		Assert.StartsWith(6 - day + ":", board.timeLeft.text);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
 	public void TheDailyReportShowsTheClubWithItsOrdinalRank()
 	{
 		StartServer();

@@ -184,6 +184,15 @@ public class ServerTests : ServerAreaTest
 		Assert.Empty(PlayerLoop.Exceptions);
 	}
 
+	[Fact]
+	public void TheLeaderboardsButtonReachesPlayGamesWhereNobodyIsSignedIn()
+	{
+		StartApp();
+		Go("leaderboards").AddComponent<GoogleAchievementsButton>().SendMessage("OnClick");
+		Assert.IsType<GooglePlayGames.PlayGamesPlatform>(Social.Active);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
 	// A reply is trusted only when the server is ahead: a higher level, or the same level with more experience.
 	[Theory]
 	[InlineData(3, "100", false)]
