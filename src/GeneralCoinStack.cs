@@ -179,7 +179,7 @@ public class GeneralCoinStack : MonoBehaviour {
 			tween.method = UITweener.Method.EaseIn;
 			tween.delay = cashOutDelay + (numberOfCoins - i) / (CashOutSpeed * numberOfCoins) + Random.Range (0f, 0.06f);
 			tween.callWhenFinished = "ReachedDestination";
-			tween.eventReceiver = coins[i].gameObject;
+			tween.eventReceiver = gameObject;
 		}
 		
 		ready = false;
@@ -189,7 +189,7 @@ public class GeneralCoinStack : MonoBehaviour {
 
 	}
 
-	void ReachedDestination (GameObject coin)
+	void ReachedDestination (UITweener coin)
 	{
 		coin.transform.parent.SendMessage("PlayEffect", SendMessageOptions.DontRequireReceiver);
 		NGUITools.Destroy (coin.gameObject);

@@ -62,8 +62,8 @@ public class NotificationCenter
 		Notification notification = new Notification(aSender, aName, aData);
 		foreach (Component observer in list.ToArray())
 		{
-			// An observer destroyed by an earlier observer of this post is skipped.
-			MethodInfo method = observer == null ? null : FindMethod(observer.GetType(), aName);
+			// An observer destroyed by an earlier observer of this post, or on an inactive object, is skipped.
+			MethodInfo method = observer == null || !observer.gameObject.activeInHierarchy ? null : FindMethod(observer.GetType(), aName);
 			if (method != null)
 			{
 				object[] args = method.GetParameters().Length == 1 ? new object[] { notification } : null;

@@ -1,5 +1,5 @@
 /*
- * Picks the Localization language from the stored "i18n" preference at Start, and again when the
+ * Picks the Localization language from the phone, or the "i18n" preference when set, at Start, and again when the
  * app resumes with a changed preference. A name in the form "pt-BR" is matched as a whole, a plain
  * name by its language part, and "en" is used when nothing matches. Awake also shows or hides the
  * language selection object.
@@ -94,7 +94,7 @@ public class SetLanguageFromOS : MonoBehaviour
 		string locale = CultureInfo.CurrentCulture.Name;
 		
 		// check for user preferences
-		locale = PlayerPrefs.GetString("i18n");
+		locale = PlayerPrefs.GetString("i18n", locale);
 		
 		//	need to convert chinese formats to the two new official codes
 		if(locale == "zh-Hans")

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Com.QuanoVan.Util.Events.GalviliaEvents;
@@ -53,7 +54,7 @@ public class FrameworkTests : EngineTest
 	}
 
 	[Fact]
-	public void NotificationsReachObserversWithOrWithoutTheNotificationUntilRemovedOrDestroyed()
+	public void NotificationsReachActiveObserversWithOrWithoutTheNotificationUntilRemovedOrDestroyed()
 	{
 		Observer withArg = new GameObject("withArg").AddComponent<Observer>();
 		NoArgObserver noArg = new GameObject("noArg").AddComponent<NoArgObserver>();
@@ -65,6 +66,10 @@ public class FrameworkTests : EngineTest
 		Assert.Equal(1, withArg.count);
 		Assert.Same(noArg, withArg.last.sender);
 		Assert.Equal("pack", withArg.last.data["pID"]);
+		noArg.gameObject.SetActive(false);
+		NotificationCenter.DefaultCenter.PostNotification(withArg, "OnDataReady");
+		Assert.Equal(1, noArg.count);
+		Assert.Equal(2, withArg.count);
 
 		NotificationCenter.DefaultCenter.RemoveObserver(withArg, "OnDataReady");
 		Object.Destroy(noArg.gameObject);
@@ -72,7 +77,7 @@ public class FrameworkTests : EngineTest
 		Observer late = new GameObject("late").AddComponent<Observer>();
 		NotificationCenter.DefaultCenter.AddObserver(late, "OnDataReady");
 		NotificationCenter.DefaultCenter.PostNotification(late, "OnDataReady");
-		Assert.Equal(1, withArg.count);
+		Assert.Equal(2, withArg.count);
 		Assert.Equal(1, noArg.count);
 		Assert.Equal(1, late.count);
 		Assert.Null(late.last.data);
@@ -218,6 +223,30 @@ public class FrameworkTests : EngineTest
 		App.Player.AddCredits(1);
 		PlayerLoop.Quit();
 		Assert.Equal(credits + 1, LoadedPlayer().credits);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void TheGameSpeaksThePhonesLanguageUnlessTheSavedOneIsSet()
+	{
+		StartApp();
+		GameObject go = Go("i18n", null, false);
+		Localization localization = go.AddComponent<Localization>();
+		ConstructorInfo text = typeof(TextAsset).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance)[0];
+		localization.languages = new[] { "en", "fr", "pt-BR" }.Select(n => { TextAsset t = (TextAsset)text.Invoke(new object[] { new byte[0] }); t.name = n; return t; }).ToArray();
+		go.AddComponent<SetLanguageFromOS>();
+		CultureInfo phone = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+		go.SetActive(true);
+		PlayerLoop.RunFrame();
+		string first = localization.currentLanguage;
+
+		PlayerPrefs.SetString("i18n", "pt-BR");
+		PlayerLoop.Pause(true);
+		PlayerLoop.Pause(false);
+		CultureInfo.CurrentCulture = phone;
+		Assert.Equal("fr", first);
+		Assert.Equal("pt-BR", localization.currentLanguage);
 		Assert.Empty(PlayerLoop.Exceptions);
 	}
 

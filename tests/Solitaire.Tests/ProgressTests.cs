@@ -3,6 +3,13 @@ using Xunit;
 
 public class ProgressTests : TableScene
 {
+	// The scene object a coin stack tells when its first coin arrives.
+	public class CoinReceiver : MonoBehaviour
+	{
+		public int told;
+		void FirstCoinHasReachedDestination() { told++; }
+	}
+
 	// The postcards popup: two maps of twenty steps, the last one holding the present; the walker's
 	// tween moves it on a step at a time.
 	static PlayerProgressPopup Postcards()
@@ -30,7 +37,7 @@ public class ProgressTests : TableScene
 	}
 
 	[Fact]
-	public void ExperienceFromACollectedHandRaisesTheLevelAndItsRewardIsPaid()
+	public void ExperienceFromACollectedHandRaisesTheLevelAndItsRewardIsPaidOnce()
 	{
 		Build(Solitaire.GameType.SOLO);
 		LevelUpWindow window = Window<LevelUpWindow>();
@@ -55,8 +62,28 @@ public class ProgressTests : TableScene
 		Assert.Equal("2", window.levelLabel.text);
 		Assert.Equal("2", table.uiController.levelLabel.text);
 
+		// The window's coin stack cashes out: the reward is paid; each coin reaches the target and is removed, the first
+		// telling the receiver.
 		int powerups = App.Player.Properties.getPowerupTotalQuantity();
-		NotificationCenter.DefaultCenter.PostNotification(null, "CollectLevelReward");
+		GeneralCoinStackManager coins = Go("coins", window.transform).AddComponent<GeneralCoinStackManager>();
+		GeneralCoinStack stack = Go("stack", coins.transform).AddComponent<GeneralCoinStack>();
+		stack.coinPrefab = new GameObject("coin").AddComponent<UISprite>().gameObject;
+		stack.cashOutTarget = Go("target", window.transform).transform;
+		coins.coinStacks = new[] { stack };
+		CoinReceiver receiver = new GameObject("receiver").AddComponent<CoinReceiver>();
+		coins.SendCoinReachedEventTo = receiver.gameObject;
+		coins.PlayStackAnimation(50);
+		PlayerLoop.RunSeconds(4);
+		Assert.Equal(credits + 5 + 50, App.Player.credits);
+		Assert.Equal(powerups + 3, App.Player.Properties.getPowerupTotalQuantity());
+		Assert.Empty(stack.GetComponentsInChildren<UISprite>());
+		Assert.Equal(1, receiver.told);
+
+		// Closed, the window takes no part when a store receipt's coins are collected.
+		window.gameObject.SetActive(false);
+		ItemViewCoins receipt = new GameObject("receipt").AddComponent<ItemViewCoins>();
+		receipt.GetComponent<GeneralCoinStackManager>().coinStacks = new GeneralCoinStack[0];
+		receipt.PlayerCollected();
 		Assert.Equal(credits + 5 + 50, App.Player.credits);
 		Assert.Equal(powerups + 3, App.Player.Properties.getPowerupTotalQuantity());
 		Assert.Empty(PlayerLoop.Exceptions);
