@@ -72,9 +72,13 @@ public class App : MonoBehaviour
 		Config = new AppConfig();
 		Tracker = new Tracker();
 		Storage = new StorageManager(DataPaths);
-		// The store's asset is not part of this build: a new one lists no packages of its own.
+		// The store's asset is not part of this build: a new one lists no packages of its own, sells the
+		// currencies the game shows, and its currency theme is the main currency with blank art.
 		StoreConfig = ScriptableObject.CreateInstance<StoreConfig>();
 		StoreConfig.purchasePackages = new string[0];
+		StoreConfig.availablePurchases = new Consumable[] { Consumable.credits, Consumable.keys, Consumable.powerups };
+		StoreConfig.CurrencyTheme = ScriptableObject.CreateInstance<GameCurrencyTheme>();
+		StoreConfig.CurrencyTheme.mainCurrencyType = StoreCurrencySprites.Credits;
 		SavedGame = new SavedGame();
 		ApiRequester = new ApiRequester();
 		Purchases = new InAppPurchasesManager();

@@ -25,7 +25,7 @@ public class NoAdsButton : MonoBehaviour
 	{
 		int coins = AdsWrapper.InterstitialAdsEnabled()? 1:2;
 
-		if(PlayerPrefs.GetInt("player_no_ads") > 0)
+		if(PlayerPrefs.GetInt("player_no_ads") > 1)
 			Hide();
 		else
 			Show();	
@@ -59,7 +59,7 @@ public class NoAdsButton : MonoBehaviour
 	{
 		string sku = purchase.Sku;
 		
-		if(sku.LastIndexOf("removeads") == -1)
+		if(sku != App.Config.Key("noAdsUpgrade"))
 			return;
 
 		PlayerPrefs.SetInt("player_no_ads", 2);

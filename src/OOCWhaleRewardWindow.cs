@@ -6,7 +6,7 @@ public class OOCWhaleRewardWindow : MonoBehaviour {
 	
 	void OnEnable(){
 		if( !!creditsLabel ){
-			creditsLabel.text = "+" + PackagesManager.GetPackageByIndex("credits", 0).getInt("amount");
+			creditsLabel.text = "+" + PackagesManager.GetPackageByIndex("credits", 0).getInt(PackagesManager.CREDITS);
 		}
 	}
 	

@@ -407,13 +407,13 @@ public class PackagesManager
 	public static float GetSalePriceByIndex(string packageType, int index)
 	{
         List<Dictionary<string,object>> list = GetListToUseForGame(packageType);
-        return new JsonDictionary(list[index]).getFloat( "price", 1f);
+        return new JsonDictionary(list[index]).getFloat( PRICE, 1f);
 	}
 
 	public static float GetPriceByIndex(string packageType, int index)
 	{
         List<Dictionary<string,object>> list = GetListToUseForGame(packageType);
-        return new JsonDictionary(list[index]).getFloat( "price", 1f);
+        return new JsonDictionary(list[index]).getFloat( "regular_price", 1f);
 	}
 
     public static JsonDictionary GetPackageByIndex(string packageType, int index)
@@ -436,7 +436,7 @@ public class PackagesManager
         }
 
         float bonusAmount = float.Parse("1."+amountBonus, System.Globalization.CultureInfo.InvariantCulture);
-        return (int)Math.Round(thePack.getInt("amount", 100) * bonusAmount);
+        return (int)Math.Round(thePack.getInt(CREDITS, 100) * bonusAmount);
     }
 
     public static int GetTotalAmountByPackage(JsonDictionary thePack, string currencyType)

@@ -320,7 +320,7 @@ public class StoreController : MonoSingleton<StoreController>
                 endIndex++;
                 startIndex++;
             }
-            while (startIndex > packageCollection.Count)
+            while (endIndex + numToDisplay > packageCollection.Count)
             {
                 endIndex--;
                 startIndex--;

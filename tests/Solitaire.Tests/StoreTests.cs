@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using com.amazon.device.iap.cpt;
 using UnityEngine;
@@ -9,6 +10,7 @@ public class StoreTests : EngineTest
 	GameObject failedWindow, storeWindow;
 	Observer observer;
 	UILabel vipLevel, vipPoints;
+	StoreReceiptQueue receipts;
 
 	void StartStore()
 	{
@@ -34,7 +36,7 @@ public class StoreTests : EngineTest
 		StoreTabs tabs = Go("Tabs", store.transform, false).AddComponent<StoreTabs>();
 		tabs.tabContentsRoot = tabs.transform;
 		Set(ui, "storeTabs", tabs);
-		StoreReceiptQueue receipts = Go("Receipts", store.transform, false).AddComponent<StoreReceiptQueue>();
+		receipts = Go("Receipts", store.transform, false).AddComponent<StoreReceiptQueue>();
 		Set(receipts, "queue", new List<ConsumableAmountPair>());
 		Set(ui, "storeReceiptQueue", receipts);
 		VipStatusWindow vip = Go("VipStatus", store.transform, false).AddComponent<VipStatusWindow>();
@@ -144,6 +146,124 @@ public class StoreTests : EngineTest
 		Assert.Equal(9.99f, App.Player.TotalPurchase);
 		Assert.Equal(915, App.Player.VipPonts);
 		Assert.Contains("OnPurchaseCompleted", observer.names);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void TheUpsellShowsThreePackagesNearestTheLastPurchaseEvenAtTheTopOfTheList()
+	{
+		StartStore();
+		GameObject upsell = Go("ScaledUpsell", null, false);
+		StoreItemButton item = Go("StoreItemButton", Go("Prefabs", null, false).transform).AddComponent<StoreItemButton>();
+		item.itemDisplay = Go("ItemDisplay", item.transform).AddComponent<ItemDisplay>();
+		Set(item.itemDisplay, "itemValue", Go("Value", item.itemDisplay.transform).AddComponent<UILabel>());
+		Set(item.itemDisplay, "itemSprites", new VariableGameBasedSprite[0]);
+		Set(item.itemDisplay, "textures", new UITexture[0]);
+		item.regPriceLabel = Go("RegPrice", item.transform).AddComponent<UILabel>();
+		item.salePriceLabel = Go("SalePrice", item.transform).AddComponent<UILabel>();
+		item.saleDisplayRoot = Go("Sale", item.transform).transform;
+		item.bundleItemRoot = Go("Bundle", item.transform).transform;
+		ScaledUpsell scaled = upsell.AddComponent<ScaledUpsell>();
+		Set(scaled, "buttonPrefab", item);
+		Set(scaled, "displayNode", Go("Grid", upsell.transform).AddComponent<UIGrid>());
+		System.Func<string[]> shown = () =>
+		{
+			upsell.SetActive(true);
+			string[] prices = upsell.GetComponentsInChildren<StoreItemButton>().Select(b => b.salePriceLabel.text).ToArray();
+			upsell.SetActive(false);
+			return prices;
+		};
+
+		Assert.Equal(new[] { "$9.99", "$19.99", "$49.99" }, shown());
+		BuyPaid("vegas_solitaire_credits6");
+		Assert.Equal(new[] { "$19.99", "$49.99", "$99.99" }, shown());
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void PackageWindowsShowTheAmountsAndPricesThePackagesHold()
+	{
+		StartApp();
+		OOCWhaleRewardWindow whale = Window<OOCWhaleRewardWindow>(null);
+		UILabel whaleCredits = Go("Credits", whale.transform).AddComponent<UILabel>();
+		Set(whale, "creditsLabel", whaleCredits);
+		FacebookLoginPopup login = Window<FacebookLoginPopup>(null);
+		UILabel loginCredits = Go("Credits", login.transform).AddComponent<UILabel>();
+		Set(login, "creditsAmountLabel", loginCredits);
+		whale.gameObject.SetActive(true);
+		login.gameObject.SetActive(true);
+
+		Assert.Equal("+1000", whaleCredits.text);
+		Assert.Equal("+500", loginCredits.text);
+		Assert.Equal(2500, PackagesManager.GetCreditsAmountByIndex("credits", 1));
+		Assert.Equal(4.99f, PackagesManager.GetSalePriceByIndex("credits", 1));
+		Assert.Equal(6.99f, PackagesManager.GetPriceByIndex("credits", 1));
+	}
+
+	[Fact]
+	public void TheRemoveAdsButtonShowsUntilAPaidNoAdsPurchaseThenHidesAndAdsStayOff()
+	{
+		StartStore();
+		GameObject specials = new GameObject("SpecialPurchaseManager");
+		specials.AddComponent<RemoveAdsPurchasedHandler>();
+		specials.AddComponent<SpecialPurchaseManager>();
+		GeneralStoreMessagePopup message = Go("Message", storeWindow.transform.parent, false).AddComponent<GeneralStoreMessagePopup>();
+		UILabel text = Go("Text", message.transform).AddComponent<UILabel>();
+		Set(message, "messageLabel", text);
+		Set(message, "buttonOk", Go("Ok", message.transform));
+		Set(message, "buttonClose", Go("Close", message.transform));
+		Set(StoreViewUI.Instance, "MessagePopup", message);
+		GameObject button = new GameObject("NoAdsButton");
+		button.AddComponent<NoAdsButton>();
+
+		button.SendMessage("OnClick");
+		PlayerLoop.RunFrames(5);
+		Assert.True(button.activeSelf);
+		Assert.True(AdsWrapper.InterstitialAdsEnabled());
+
+		BuyPaid(App.Config.Key("noAdsUpgrade"));
+		Assert.False(button.activeSelf);
+		Assert.False(AdsWrapper.InterstitialAdsEnabled());
+		Assert.Equal("remove_ads_thank_you", text.text);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void APlainStartShowsTheCreditsKeysAndPowerupsCountersAndAServerAwardsReceipt()
+	{
+		StartStore();
+		new GameObject("UISavedLayoutsManager").AddComponent<UISavedLayoutsManager>();
+		// The HUD's counters, one for each currency.
+		List<GameObject> counters = new List<GameObject>();
+		foreach (VariableGameBasedSprite.VariableSpriteType currency in new[] { VariableGameBasedSprite.VariableSpriteType.credits, VariableGameBasedSprite.VariableSpriteType.keys, VariableGameBasedSprite.VariableSpriteType.powerups })
+		{
+			CurrencyStatView view = Go(currency.ToString(), null, false).AddComponent<CurrencyStatView>();
+			view.currency = currency;
+			view.showMoreButton = false;
+			Set(view, "UI", new CurrencyStatView.UISetup { trough = Go("Trough", view.transform).AddComponent<UISprite>(), tickLabel = Go("Label", view.transform).AddComponent<TickUpLabel>(), currencySprite = Go("Icon", view.transform).AddComponent<VariableGameBasedSprite>() });
+			view.gameObject.SetActive(true);
+			counters.Add(view.gameObject);
+		}
+
+		// The store's receipt display, and the award receipt window among the popups.
+		StoreReceiptDisplay display = Go("ReceiptDisplay", receipts.transform.parent, false).AddComponent<StoreReceiptDisplay>();
+		ItemDisplay item = Go("Item", display.transform).AddComponent<ItemDisplay>();
+		UISprite icon = Go("Icon", item.transform).AddComponent<UISprite>();
+		Set(item, "itemValue", Go("Value", item.transform).AddComponent<UILabel>());
+		Set(item, "itemSprites", new[] { icon.gameObject.AddComponent<VariableGameBasedSprite>() });
+		Set(item, "textures", new UITexture[0]);
+		Set(display, "itemDisplay", item);
+		Set(display, "collectButton", Go("Collect", display.transform).AddComponent<UIButton>());
+		Set(display, "receiptTitle", Go("Title", display.transform).AddComponent<UILabel>());
+		Set(receipts, "storeReceiptDisplay", display);
+		Window<StoreReceiptTrigger>(PopupRoot());
+		ServerHandler.Awards.Add(new Award { id = "store-award", kind = "credits", amount = 500 });
+		StoreReceiptTrigger.QueueStoreReceipt(ServerHandler.Awards, 0); // as AwardController does with the server's awards
+		PlayerLoop.RunFrames(5);
+
+		Assert.All(counters, counter => Assert.True(counter.activeSelf));
+		Assert.True(display.gameObject.activeSelf);
+		Assert.Equal("credits_4", icon.spriteName);
 		Assert.Empty(PlayerLoop.Exceptions);
 	}
 
