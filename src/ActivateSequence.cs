@@ -22,7 +22,7 @@ public class ActivateSequence : MonoBehaviour {
 		}		
 		
 		StopCoroutine("PlaySequence");
-		StartCoroutine(PlaySequence());		
+		StartCoroutine("PlaySequence");		
 	}
 		
 	private void OnDisable()
