@@ -591,6 +591,7 @@ public class AdsWrapper
             catch(Exception e)
             {
                 D.LogClientError("AdsWrapper. Error reading knobs from server: " + e.Message + " :: " + e.StackTrace);
+                ReadDefaultKnobsValues();
                 return false;
             }
         }
