@@ -12,6 +12,7 @@ public class ApplePurchasesBridge : PurchasesBridge,  PluginObserver
 
     public ApplePurchasesBridge(InAppPurchasesManager manager) : base(manager)
 	{
+		initialized = true;
 	}
 
 	public PluginObserverManager.ObserverType getType(){
