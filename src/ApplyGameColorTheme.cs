@@ -72,7 +72,7 @@ public class ApplyGameColorTheme : MonoBehaviour {
 				Color primaryColor = textSetting.color;
 				primaryColor = new Color(primaryColor.r * colorMultiply, primaryColor.g * colorMultiply, primaryColor.b * colorMultiply, (preserveAlpha) ? label.alpha : primaryColor.a);
 
-				label.color = primaryColor * colorMultiply;
+				label.color = primaryColor;
 				label.effectColor = textSetting.effectColor * colorMultiply;
 				label.effectDistance = textSetting.effectDistance;
 				label.effectStyle = textSetting.effect;
@@ -216,7 +216,7 @@ public class ApplyGameColorTheme : MonoBehaviour {
 			Color buttonColor = currentTheme.GetColor(applyColor);
 			buttonColor = new Color(buttonColor.r * colorMultiply, buttonColor.g * colorMultiply, buttonColor.b * colorMultiply, (preserveAlpha) ? 1f : buttonColor.a);
 			Color buttonDisabledColor = buttonColor * .5f;
-			buttonDisabledColor = new Color(buttonDisabledColor.r * colorMultiply, buttonDisabledColor.g * colorMultiply, buttonDisabledColor.b * colorMultiply, (preserveAlpha) ? 1f : buttonDisabledColor.a);
+			buttonDisabledColor = new Color(buttonDisabledColor.r, buttonDisabledColor.g, buttonDisabledColor.b, (preserveAlpha) ? 1f : buttonDisabledColor.a);
 			
 			button.defaultColor = buttonColor;
 			button.disabledColor = buttonDisabledColor;
