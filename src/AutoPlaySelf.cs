@@ -89,8 +89,8 @@ public class AutoPlaySelf : MonoBehaviour
 		// update the total time since the app started
 		System.TimeSpan t = System.TimeSpan.FromSeconds( Time.realtimeSinceStartup );
 		// Uptime comes from realtimeSinceStartup, which keeps counting across scene loads, and is
-		// shown as two-digit hours, minutes and seconds.
-		string sinceStart = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);
+		// shown as total hours, minutes and seconds, each at least two digits.
+		string sinceStart = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)t.TotalHours, t.Minutes, t.Seconds);
 
 		// update the label
 		string str = "";
