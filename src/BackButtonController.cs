@@ -55,7 +55,7 @@ public class BackButtonController : MonoSingletonSelfGenerating<BackButtonContro
 				UIButton buttonControl = buttonObject.GetComponent<UIButton>();
 				if(buttonControl != null) {
 					if(!buttonControl.isEnabled) {
-						return;
+						continue;
 					}
 				}
 
