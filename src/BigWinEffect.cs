@@ -23,9 +23,11 @@ public class BigWinEffect : MonoBehaviour {
 	}
 	
 	public IEnumerator DoEffect( int targetValue ) {
-		coinStackManager.SendMessage("CancelAutoCashOut");
-		if ( targetValue <= 0 )
+		if ( targetValue <= 0 ) {
+			panel.SetActive(false);
 			yield break;
+		}
+		coinStackManager.SendMessage("CancelAutoCashOut");
 		LabelScoreCounter(targetValue);
 		firework1.SetActive(true);
 		firework2.SetActive(true);
