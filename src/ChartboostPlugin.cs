@@ -18,8 +18,8 @@ public class ChartboostPlugin : PluginObserver {
 	/// </summary>
 	private static bool initialized = false;
 	/// <summary>
-	/// Holds the latest action passed to a show overload; the interstitial close handler runs it,
-	/// and the next call with a callback replaces it.
+	/// Holds the latest action passed to a show overload; the next interstitial close runs it once
+	/// and clears it, and the next call with a callback replaces it.
 	/// </summary>
 	private static Action callback = null;
 	
@@ -121,11 +121,13 @@ public class ChartboostPlugin : PluginObserver {
 	
 	void didCloseInterstitialEvent(CBLocation location) {
 		Debug.Log("didCloseInterstitialEvent: " + location);
-        // Runs on every interstitial close at either location, and the stored action stays set
-        // after it runs.
+        // Runs on every interstitial close at either location, and the stored action is cleared
+        // before it runs.
         if (callback != null)
         {
-            callback();
+            Action pending = callback;
+            callback = null;
+            pending();
         }
     }
 	
