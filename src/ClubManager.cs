@@ -275,7 +275,8 @@ public static class ClubManager
 		// response, so a failed request keeps them for the next one.
 		if (_commendedIdsToSync != null && _commendedIdsToSync.Count > 0)
 		{
-			args.Add("commendable_ids", _commendedIdsToSync);
+			_commendedIdsSent = new List<string>(_commendedIdsToSync);
+			args.Add("commendable_ids", _commendedIdsSent);
 		}
 		
 		App.ApiRequester.DoPut(method, args, requestResponse, 10, true, false);
@@ -426,10 +427,12 @@ public static class ClubManager
 			calculateServerOffsetTime((int) clubData["server_epoch_new_key"]);
 		}
 
-		// The server has now received the queued commend ids, so they are dropped.
-		if (_commendedIdsToSync != null && _commendedIdsToSync.Count > 0)
+		// The server has now received the sent commend ids, so they are dropped.
+		if (_commendedIdsToSync != null && _commendedIdsSent != null)
 		{
-			_commendedIdsToSync.Clear();
+			foreach (string sentId in _commendedIdsSent)
+				_commendedIdsToSync.Remove(sentId);
+			_commendedIdsSent = null;
 		}
 
 		//setting the rank that comes in onRequestResponse
@@ -644,6 +647,7 @@ public static class ClubManager
 	/// duplicates are not filtered.
 	/// </summary>
 	private static List<string> _commendedIdsToSync;
+	private static List<string> _commendedIdsSent;
 	public static List<string> commendedIdsToSync
 	{
 		get{ return _commendedIdsToSync; }
