@@ -52,7 +52,8 @@ namespace Com.QuanoVan.Util.Events.GalviliaEvents
 				// Equals(null) is a virtual call, so a listener whose type reports a destroyed
 				// object as equal to null, as UnityEngine.Object does, counts as dead while still
 				// referenced.
-				return _listener != null && _listener.IsAlive && !_listener.Target.Equals(null); 
+				Object target = _listener != null ? _listener.Target : null;
+				return target != null && !target.Equals(null); 
 			}
 		}
 		
