@@ -68,10 +68,14 @@ public class CompactAttributeDrawer : PropertyDrawer
 					
 			} else if (property.propertyType == SerializedPropertyType.Quaternion) {//Quaternionの場合
 				foreach (SerializedProperty sp in property) {
-					EditorGUI.FloatField (new Rect (position.x, position.y + offsetHeight, position.width, 15), text_array[(int)offsetHeight/15-1], sp.quaternionValue.eulerAngles.x);
-					EditorGUI.FloatField (new Rect (position.x, position.y + offsetHeight+15, position.width, 15), text_array[(int)offsetHeight/15], sp.quaternionValue.eulerAngles.y);
-					EditorGUI.FloatField (new Rect (position.x, position.y + offsetHeight+30, position.width, 15), text_array[(int)offsetHeight/15+1], sp.quaternionValue.eulerAngles.z);
-					EditorGUI.FloatField (new Rect (position.x, position.y + offsetHeight+45, position.width, 15), text_array[(int)offsetHeight/15+2], sp.quaternionValue.w);
+					Quaternion q = property.quaternionValue;
+					EditorGUI.BeginChangeCheck ();
+					q.x = EditorGUI.FloatField (new Rect (position.x, position.y + offsetHeight, position.width, 15), text_array[(int)offsetHeight/15-1], q.x);
+					q.y = EditorGUI.FloatField (new Rect (position.x, position.y + offsetHeight+15, position.width, 15), text_array[(int)offsetHeight/15], q.y);
+					q.z = EditorGUI.FloatField (new Rect (position.x, position.y + offsetHeight+30, position.width, 15), text_array[(int)offsetHeight/15+1], q.z);
+					q.w = EditorGUI.FloatField (new Rect (position.x, position.y + offsetHeight+45, position.width, 15), text_array[(int)offsetHeight/15+2], q.w);
+					if (EditorGUI.EndChangeCheck ())
+						property.quaternionValue = q;
 					break;
 				}
 	
@@ -89,8 +93,11 @@ public class CompactAttributeDrawer : PropertyDrawer
 						}
 						i++;
 					}
-					EditorGUI.Vector3Field (new Rect (position.x, position.y + offsetHeight, position.width, 15), "center", center);
-					EditorGUI.Vector3Field (new Rect (position.x, position.y + offsetHeight+15, position.width, 15), "extent", extent);
+					EditorGUI.BeginChangeCheck ();
+					center = EditorGUI.Vector3Field (new Rect (position.x, position.y + offsetHeight, position.width, 15), "center", center);
+					extent = EditorGUI.Vector3Field (new Rect (position.x, position.y + offsetHeight+15, position.width, 15), "extent", extent);
+					if (EditorGUI.EndChangeCheck ())
+						property.boundsValue = new Bounds (center, extent * 2f);
 					break;
 				}
 					
