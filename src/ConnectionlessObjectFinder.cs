@@ -15,6 +15,17 @@ public class ConnectionlessObjectFinder : MonoSingleton<ConnectionlessObjectFind
 	private T DoGetComponent<T>() where T : Component
 	{
 		T result = FindObjectOfType(typeof(T)) as T;
+		if (null == result)
+		{
+			foreach (T candidate in Resources.FindObjectsOfTypeAll(typeof(T)))
+			{
+				if (candidate.transform.root.gameObject.activeInHierarchy)
+				{
+					result = candidate;
+					break;
+				}
+			}
+		}
 		return (T)result;
 	}
 	
