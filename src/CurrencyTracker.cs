@@ -4,7 +4,8 @@
  * in-memory dictionary: return per paid play, and plays from a bonus collect or a purchase until
  * the player runs out of credits. Each recorded event calls sync, which posts both dictionaries to
  * /api/events only when no post is pending, the API is reachable and minutesToUpdate minutes have
- * passed. The response callback clears the totals and restarts the interval. Calling
+ * passed. The posted totals are replaced by empty ones; the response callback puts them back when
+ * the post got no answer, and restarts the interval. Calling
  * initEconomyVersion with a version other than the saved one discards the totals collected so far.
  */
 using System;
@@ -22,7 +23,7 @@ public class CurrencyTracker : Tracker
 	// internal stuff
 	private string fileName = "CurrencyTracker";
 	/// <summary>
-	/// Number of events added since the last response; sync does nothing while it is zero.
+	/// Number of events added since the last post; sync does nothing while it is zero.
 	/// </summary>
 	private int count;
 	/// <summary>
@@ -32,6 +33,10 @@ public class CurrencyTracker : Tracker
 
 	// events
 	private IDictionary<string, object> tracking;
+	/// <summary>
+	/// Totals of the pending post; a post that gets no answer puts them back.
+	/// </summary>
+	private IDictionary<string, object> posting;
 	private DataStoring dataStoring;
 	private DateTime lastUpdate;
 	/// <summary>
@@ -221,7 +226,7 @@ public class CurrencyTracker : Tracker
 		{
 			tracking.Add(eventName, d_value);
 		}
-		// Saving on every event lets totals survive a restart until they are uploaded.
+		// Saving on every event lets totals survive a restart until they are posted.
 		dataStoring.SaveData(tracking, fileName);
 
 		count++;
@@ -366,6 +371,10 @@ public class CurrencyTracker : Tracker
 		Dictionary<string, object> form = new Dictionary<string, object>();
 		form.Add("user_public_id", App.Player.id);
 		form.Add("data", tracking);
+		// The form keeps the posted totals; events tracked from now on go to a fresh dictionary.
+		posting = tracking;
+		tracking = new Dictionary<string, object>();
+		count = 0;
 		form.Add("bucket", App.Player.playerBucket);
 
 		// only send the economy when one was set
@@ -396,19 +405,24 @@ public class CurrencyTracker : Tracker
 
 	void onRequestResponse(string method, Dictionary<string, object> response)
 	{
-		// Any response, whatever it contains, ends the sync and clears the totals.
+		// Any response ends the sync and restarts the interval; a post that got no answer puts its
+		// totals back for the next sync.
 		synching = false;
+		if (response == null)
+		{
+			foreach (KeyValuePair<string, object> entry in posting)
+			{
+				add(entry.Key, entry.Value.ToString());
+			}
+		}
 		cleanup();
 	}
 
 	// some sort-of-garbage collection
 	private void cleanup()
 	{
-		count = 0;
 		lastUpdate = System.DateTime.UtcNow;
 		PlayerPrefs.SetString("CurrencyTrackerLastUpdate", lastUpdate.ToString());
-
-		tracking.Clear();
 
 		try
 		{
