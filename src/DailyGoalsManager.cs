@@ -11,6 +11,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using UnityEngine;
 
 public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> {
@@ -87,6 +88,13 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
         }
     }
 
+    void OnDestroy ()
+    {
+        // Only the kept instance ran Init; freeing the flag lets a later instance take its place.
+        if (goalInfoList != null)
+            created = false;
+    }
+
     /// <summary>
     /// Inits the GoalSet and DailyGoalHelper, this function must have been called before any other function
     /// </summary>
@@ -110,6 +118,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
             goalInfoList [t] = new List<GoalInfo> ();
         }
         currentGoals = new GoalInfo[NUM_OF_TIERS];
+        created = true;
     }
 
     private void LoadOnFeatureAvailable ()
@@ -194,12 +203,12 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
         for (int t =0 ; t < NUM_OF_TIERS; t++) {
             // Each tier is stored as GoalInfo's own dictionary. The array ends up as a JSON list
             // that LoadGoals reads back by tier index.
-            currentGoalsdictionary [t] = currentGoals [t].getSerializableObject ();
+            currentGoalsdictionary [t] = currentGoals [t] != null ? currentGoals [t].getSerializableObject () : null;
         }
 
         dictionary.Add (dg_currentgoals_key, currentGoalsdictionary);
         dictionary.Add (dg_firstSetCompleted_key, firstSetCompleted);
-        // Stored as text and read back with DateTime.Parse in LoadGoals.
+        // Stored as text and read back with DateTime.TryParse in LoadGoals.
         dictionary.Add (dg_timecreated_key, timeCreated.ToString ());
         dictionary.Add (dg_rewardcollected_key, _rewardCollected);
 
@@ -225,9 +234,14 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
         Dictionary<string, object> dictionary = MiniJSON.Json.Deserialize (serializedGoals) as Dictionary<string, object>;
         List<object> goalsobject = null;
         if (dictionary.ContainsKey (dg_timecreated_key)) {
-            // If the key is absent, timeCreated stays at DateTime.MinValue. RefreshTasks then sees
-            // an age far beyond 86400 seconds and rolls a new set.
-            timeCreated = DateTime.Parse (dictionary [dg_timecreated_key].ToString ());
+            // If the key is absent or its text does not parse, timeCreated stays at DateTime.MinValue.
+            // RefreshTasks then sees an age far beyond 86400 seconds and rolls a new set.
+            string storedTime = dictionary [dg_timecreated_key].ToString ();
+            DateTime parsedTime;
+            if (DateTime.TryParse (storedTime, out parsedTime)
+                || DateTime.TryParse (storedTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedTime)) {
+                timeCreated = parsedTime;
+            }
         }
         if (dictionary.ContainsKey (dg_currentgoals_key)) {
             goalsobject = dictionary [dg_currentgoals_key] as List<object>;
@@ -499,9 +513,13 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
         if (_resetGoalsHack) {
             // Cycles through the eligible goals. Example: with 3 eligible goals and _counter 4,
             // index 4 % 3 = 1 is picked.
+            if (goalInfoList.Count == 0) {
+                return null;
+            }
             return goalInfoList[_counter % goalInfoList.Count];
         } else {
-            return tierList [rs.roll (false)];            
+            int index = rs.roll (false);
+            return index < 0 ? null : tierList [index];
         }
     }
 
@@ -549,9 +567,11 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
 
     public void collectReward ()
     {
-        // Pays only when all three tiers are complete. completedGoals returns 0 whenever any slot
-        // is null.
+        // Pays only when all three tiers are complete and the set's reward was not collected yet.
+        // completedGoals returns 0 whenever any slot is null.
         if (completedGoals != NUM_OF_TIERS)
+            return;
+        if (_rewardCollected)
             return;
 
         // Collecting a set whose tier-1 goal was a firstGoal marks the first set as done, so later
