@@ -96,7 +96,7 @@ public class DataStoring {
 		}
 		// Writes under the project's Application.dataPath, not the persistent folder used by
 		// SaveData.
-		string _path = UnityEngine.Application.dataPath + resourcesPath + fileName + dataExtension;
+		string _path = UnityEngine.Application.dataPath + resourcesPath + "/" + fileName + dataExtension;
 		return writeDataToFile(stringify(data), _path);
 	}
 	
