@@ -206,14 +206,16 @@ public class DebugGame : MonoBehaviour
 		if (GUILayout.Button("Almost Complete Current Post Card", GUILayout.Height(88)))
 		{
 			LocationProgress locationProgress = PlayerProgress.getLocationProgress("standard");
-			locationProgress.setForLevelUp();
+			if (locationProgress != null)
+				locationProgress.setForLevelUp();
 			CloseWindow();
 		}
 		
 		if (GUILayout.Button("Skip Current Post Card: " + currentLocation, GUILayout.Height(88)))
 		{
 			LocationProgress standardLocationProgress1 = PlayerProgress.getLocationProgress("standard");
-			standardLocationProgress1.skipCurrentCard();
+			if (standardLocationProgress1 != null)
+				standardLocationProgress1.skipCurrentCard();
 		}
 		GUILayout.EndHorizontal();
 		
