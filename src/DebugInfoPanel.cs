@@ -178,9 +178,9 @@ public class DebugInfoPanel : MonoBehaviour
 	{
 		foreach(string key in this.infoLabels.Keys)
 		{
-			if (this.label.transform.parent.FindChild(key) != null)
+			if (this.infoLabels[key] != null)
 			{
-				Destroy(this.label.transform.parent.FindChild(key).gameObject);
+				Destroy(this.infoLabels[key].gameObject);
 			}
 		}
 		this.infoLabels.Clear ();
