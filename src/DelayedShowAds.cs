@@ -24,7 +24,7 @@ public class DelayedShowAds : MonoBehaviour
 
 			float delay = showed ? 2.0f : 0.1f;
 			
-			StartCoroutine(DelayedDisable(0.1f)); 
+			StartCoroutine(DelayedDisable(delay)); 
 		}
 		catch (Exception)
 		{

@@ -23,7 +23,7 @@ public class AdsTests : EngineTest
 		Assert.True(window.activeSelf);
 		Assert.Equal(ads + 1, App.Player.AdsCount);
 		Assert.Equal(ads + 1, PlayerPrefs.GetInt("player_ads_count"));
-		PlayerLoop.RunSeconds(0.5f);
+		PlayerLoop.RunSeconds(2f);
 		Assert.False(window.activeSelf);
 		Assert.False(OOCFlow.Showing);
 		Assert.Empty(PlayerLoop.Exceptions);
