@@ -453,7 +453,7 @@ public class DuelsResultsManager : MonoBehaviour {
 		{
 			for(int i = 0; i < needed; ++i)
 			{
-				recentResults.RemoveAt(5);
+				recentResults.RemoveAt(recentResults.Count - 1);
 			}
 		}
 	}
