@@ -41,7 +41,6 @@ public class EarnMoreWindow : MonoBehaviour
 
 	private void OnEnable ()
 	{
-		NGUITools.SetActive(this.gameObject, false);
 		Redraw();
 	}
 	private void OnDisable ()
