@@ -50,7 +50,7 @@ public class FadeOutWhenTriggered : MonoBehaviour
 
 		if(widget != null)
 		{
-			widget.alpha = 0;
+			widget.alpha = 1;
 		}
 		TweenAlpha ta = TweenAlpha.Begin(gameObject, fadeTime, fadeToAlpha);
 		if(disableWhenComplete || fadeOutThenFadeBackIn)
