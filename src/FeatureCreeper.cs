@@ -67,8 +67,12 @@ public class FeatureCreeper : MonoBehaviour
 
     void RegisterLaunch()
     {
+        FeatureLocker.LaunchFeatureCreepers -= LaunchFeature;
         FeatureLocker.LaunchFeatureCreepers += LaunchFeature;
-        FeatureLocker.Instance.RegisteredLaunchCreeps.Add(this);
+        if (!FeatureLocker.Instance.RegisteredLaunchCreeps.Contains(this))
+        {
+            FeatureLocker.Instance.RegisteredLaunchCreeps.Add(this);
+        }
     }
 
     void UnregisterCheck()
