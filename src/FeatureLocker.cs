@@ -289,7 +289,13 @@ public class FeatureLocker : MonoBehaviour {
             if (returnList.Count < 4 && continuousTimeLine) {
                 int count = 4 - returnList.Count;
                 
-                int level = returnList.Count > 0 ?LevelThresholdFromLevel( returnList[returnList.Count - 1].unlockLevel ): LevelThresholdFromLevel(playerLevel);
+                int highestLevel = playerLevel;
+                for (int j = 0; j < returnList.Count; j++) {
+                    if (returnList[j].unlockLevel > highestLevel) {
+                        highestLevel = returnList[j].unlockLevel;
+                    }
+                }
+                int level = LevelThresholdFromLevel(highestLevel);
                 for (int i = 0; i < count; i++) {
                     returnList.Add(CreateMileStone(level));
                     level += milestoneLevelGap;
