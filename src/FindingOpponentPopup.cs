@@ -124,6 +124,7 @@ public class FindingOpponentPopup : MonoBehaviour {
 	{
 		startCountdown = true;
 		displayCountdown();
+		SoundManager.Instance.PlayDuelCountdown();
 		coundownToStart();
 	}
 
@@ -131,7 +132,6 @@ public class FindingOpponentPopup : MonoBehaviour {
 	{
 		if (countdownTime > 0)
 		{
-			SoundManager.Instance.PlayDuelCountdown();
 			StartCoroutine(countdown(1.0f));
 		}
 		else
@@ -149,7 +149,7 @@ public class FindingOpponentPopup : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(delay);
 		countdownTime--;
-		if (countdownTime > 1)
+		if (countdownTime > 0)
 		{
 			SoundManager.Instance.PlayDuelCountdown();
 		}
