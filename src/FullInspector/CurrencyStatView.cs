@@ -270,13 +270,13 @@ public class CurrencyStatView : MonoBehaviour
 		else if(showMoreButton && !UI.moreButton.gameObject.activeSelf)
 		{
 			NGUITools.SetActive(UI.moreButton.gameObject, true);
-			UI.label.transform.localPosition = new Vector3(- showLabelOffset,  UI.label.transform.localPosition.y, 1);
+			UI.label.transform.localPosition = new Vector3(- (showLabelOffset + MORE_BUTTON_WIDTH),  UI.label.transform.localPosition.y, 1);
 			UI.label.panel.Refresh();
 		}
 		
 		if(usingMoreButtonUISavedLayout && UISavedLayoutsManager.Instance)
 		{
-			NGUITools.SetActive(UI.moreButton.gameObject, false);
+			NGUITools.SetActive(UI.moreButton.gameObject, showMoreButton);
 			if(UISavedLayoutsManager.currentLayoutType == UISavedLayoutType.Landscape)
 			{	
 				UI.moreButton.transform.localPosition = moreButtonSetup.LandscapeLayout.Position;
