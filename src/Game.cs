@@ -13,9 +13,9 @@ public class Game : MonoBehaviour
 
 	public static string version = "0.40b";
 	/// <summary>
-	/// Starts true, and Start only ever sets it true, so enableDebugMode cannot turn it off.
+	/// Starts false, and Start sets it true only when enableDebugMode is set.
 	/// </summary>
-	public static bool debug = true;
+	public static bool debug = false;
 	public bool enableDebugMode;
 
 	public static bool windowShowing = false;
