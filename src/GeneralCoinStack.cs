@@ -64,7 +64,7 @@ public class GeneralCoinStack : MonoBehaviour {
 		}else{
 			
 			var clone = NGUITools.AddChild(cashOutTarget.parent.gameObject, 
-				Instantiate(cashOutTarget.gameObject) as GameObject);
+				cashOutTarget.gameObject);
 			
 			clone.transform.localPosition = cashOutTarget.transform.localPosition;
 				
@@ -75,7 +75,8 @@ public class GeneralCoinStack : MonoBehaviour {
 			this.cashOutTarget = clone.transform;
 		}
 
-		this.cashOutTarget.localScale = coinPrefab.transform.localScale;
+		if(this.cashOutTarget != null)
+			this.cashOutTarget.localScale = coinPrefab.transform.localScale;
 	}
 
 	public void Init(){
@@ -204,6 +205,8 @@ public class GeneralCoinStack : MonoBehaviour {
 				NGUITools.Destroy (coin.gameObject);
 			}
 		}
+		ready = false;
+		cashOutASAP = false;
 	}
 	
 	public void PlayEffect()
