@@ -49,5 +49,17 @@ public class GenericMessageScript : MonoBehaviour
 			eventReceiver.SendMessage(methodName, iparse, messageOptions);
 
 		}
+
+		if (!argumentIsFloat && !argumentIsInt)
+		{
+			if (string.IsNullOrEmpty(argumentValue))
+			{
+				eventReceiver.SendMessage(methodName, messageOptions);
+			}
+			else
+			{
+				eventReceiver.SendMessage(methodName, argumentValue, messageOptions);
+			}
+		}
 	}
 }
