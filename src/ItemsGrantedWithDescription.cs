@@ -111,7 +111,7 @@ public class ItemsGrantedWithDescription : MonoBehaviour
 			else {
 				NGUITools.SetActive(_ClubsLabel.transform.parent.gameObject, true);
 				_ClubsLabel.text = _ClubsAmount.ToString();
-				_ClubsLabel.transform.parent.localPosition = GroupPositions[GetFirstUnoccupiedIndex(3)];
+				_ClubsLabel.transform.parent.localPosition = GroupPositions[GetFirstUnoccupiedIndex(4)];
 			}
 		}
 	}
