@@ -3,13 +3,14 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public static class LeaderboardLogic {
 	public const string HOURLY = "hourly";
 	public const string DAILY = "daily";
 	public const string WEEKLY = "weekly";
 	public const string ALL_TIME = "all_time";
-	public static DateTime DAWN_OF_TIME = DateTime.Parse("06/01/2013 06:00:00");
+	public static DateTime DAWN_OF_TIME = DateTime.Parse("06/01/2013 06:00:00", CultureInfo.InvariantCulture);
 
 	private static DateTime _lastUpdate;
 	public static decimal weeksSinceDawn;
@@ -147,7 +148,7 @@ public static class LeaderboardLogic {
                 }
             }
 
-            _lastUpdate = DateTime.UtcNow;
+            _lastUpdate = _lastUpdate.AddMinutes(minutes);
             
             Hashtable tableHash = new Hashtable();
             tableHash.Add("PlayerHourlyRank", getPlayerRank(HOURLY));
