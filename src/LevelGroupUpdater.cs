@@ -46,6 +46,8 @@ public class LevelGroupUpdater : MonoBehaviour
 
 	public IEnumerator updateExperienceBar() 
     {
+		if (displayExp > (float)App.Player.experience)
+			displayExp = -0.01f;
 		updateExpSpeed = Mathf.Max (Mathf.Abs ((float)App.Player.experience - displayExp), 1f);
 
 		while (displayExp < (float)App.Player.experience) 
