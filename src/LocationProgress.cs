@@ -32,7 +32,7 @@ public class LocationProgress
 		int total = 0;
 		foreach(LocationReward reward in locationRewards)
 		{
-			if(reward.progress == reward.targetSteps)
+			if(reward.progress >= reward.targetSteps)
 			{
 				total++;
 			}
