@@ -15,7 +15,7 @@ public class LoginBonus {
 	public static bool GetCollectState() {
 		double secondsSinceLastCollect = (DateTime.UtcNow - App.Player.last_daily_credits).TotalSeconds;
 		
-		if(secondsSinceLastCollect > Economy.getPeriodicIntervalSeconds()) {
+		if(secondsSinceLastCollect > BonusRefresh) {
 			return true;
 		} else {
 			return false;
