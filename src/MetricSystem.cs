@@ -75,7 +75,7 @@ public static class MetricSystem {
 		// "K", and 1234 gives "1.2" and "K".
 		for(int i = 1; i<16; i++)
 		{
-			if(number >= checker)
+			if(number >= checker && i < 15)
 			{
 				checker *= 10;
 			}
