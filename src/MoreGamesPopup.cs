@@ -44,6 +44,9 @@ public class MoreGamesPopup : MonoBehaviour {
 	
 	void OnDataReady()
 	{
+		if (itemsToGenerate == null) {
+			CreateMoreGameItems ();
+		}
 		RefreshItems();
 	}
 	
