@@ -37,6 +37,7 @@ public class NetworkThreadingHandler : MonoBehaviour
             Request.Cleanup();
             Request = null;
             App.ApiRequester.Dequeue();
+            enabled = false;
             Destroy(this.gameObject);
         }
     }
