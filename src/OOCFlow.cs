@@ -55,7 +55,7 @@ public class OOCFlow : MonoBehaviour
 
     public static void Show()
     {
-        if (Instance.showing)
+        if (null == Instance || Instance.showing)
         {
             return; //This is here for now because MCD or OOC are calling it twice in some cases
         }
