@@ -77,8 +77,8 @@ public class OtherWindowsManager : AbstractWindowsManager
     private UIStretch[] _uiStretches;
 
     /// <summary>
-    /// Counts entries added minus shows started. It equals queuedWindows.Count whenever no show
-    /// coroutine is pending, which LateUpdate uses to start only one show at a time.
+    /// Counts entries added minus shows started and entries dropped for a destroyed window. It
+    /// equals queuedWindows.Count whenever no show coroutine is pending, which LateUpdate uses to start only one show at a time.
     /// </summary>
     private int m_listCount;
     /// <summary>
@@ -197,6 +197,7 @@ public class OtherWindowsManager : AbstractWindowsManager
             if (queuedWindows[0] == null || queuedWindows[0].windowObject == null)
             {
                 RemoveFromQueue(null);
+                m_listCount--;
             }
 
             // A show starts only when no window is active and no show is pending. For example,
@@ -608,9 +609,9 @@ public class OtherWindowsManager : AbstractWindowsManager
                 FadeAndDisableActiveBackgrounds(0.15f, 0f);
                 break;
             case WindowDarkenType.Full:
-                // Nothing happens if the full panel is already showing, so an ongoing fade-in is
-                // not restarted each frame.
-                if (!backgroundFull.activeInHierarchy)
+                // Nothing happens if the full panel is already showing and not fading out, so an
+                // ongoing fade-in is not restarted each frame.
+                if (!backgroundFull.activeInHierarchy || IsFadingOut(backgroundFull))
                 {
                     // Other panels are faded out before this one is activated, so the new panel is
                     // not caught by that fade.
@@ -622,7 +623,7 @@ public class OtherWindowsManager : AbstractWindowsManager
                 }
                 break;
             case WindowDarkenType.Banner:
-                if (!backgroundBanner.activeInHierarchy)
+                if (!backgroundBanner.activeInHierarchy || IsFadingOut(backgroundBanner))
                 {
                     FadeAndDisableActiveBackgrounds(0.15f, 0f);
 
@@ -652,18 +653,25 @@ public class OtherWindowsManager : AbstractWindowsManager
     IEnumerator WaitAndDisableBackground(GameObject go, float delay)
     {
         // The early exit stops a second disable for a panel that was already turned off. After the
-        // delay the panel is disabled without checking again.
+        // delay the panel is disabled only if it is still fading out.
         if (!go.activeInHierarchy)
             yield break;    //already called and disabled
         yield return new WaitForSeconds(delay);
-        NGUITools.SetActive(go, false);
+        if (IsFadingOut(go))
+            NGUITools.SetActive(go, false);
+    }
+
+    private bool IsFadingOut(GameObject go)
+    {
+        var tween = go.GetComponent<TweenAlpha>();
+        return tween != null && tween.to == 0f;
     }
 
     public void SetBackgroundsActive(bool active)
     {
         foreach (var background in backgrounds)
         {
-            NGUITools.SetActive(background, false);
+            NGUITools.SetActive(background, active);
         }
     }
 
