@@ -754,7 +754,7 @@ public class PlayerProperties{
     private void SetLastMoreGamesFromDiff(IDictionary diff)
     {
         EditorLog (">> SETTING LAST MORE GAMES FROM DIFF...");
-        if (last_more_games_bonus == System.DateTime.MinValue) {
+        if (last_more_games_bonus == JsonDictionary.UnixTimeZero) {
 
             if (diff.Contains (last_more_games_key)) {
                 EditorLog (diff [last_more_games_key].ToString());
