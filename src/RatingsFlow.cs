@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class RatingsFlow : MonoBehaviour
@@ -174,7 +175,12 @@ public class RatingsFlow : MonoBehaviour
             }
             else
             {
-                DateTime returnTime = DateTime.Parse(lastPromptTimeString);
+                DateTime returnTime;
+                if(!DateTime.TryParse(lastPromptTimeString, out returnTime) &&
+                   !DateTime.TryParse(lastPromptTimeString, CultureInfo.InvariantCulture, DateTimeStyles.None, out returnTime))
+                {
+                    returnTime = DateTime.UtcNow.AddDays(-DaysBetweenPrompts * 5);
+                }
                 return returnTime;
             }
         }
