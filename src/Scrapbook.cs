@@ -36,7 +36,14 @@ public class Scrapbook : MonoBehaviour {
 	    // Wait for download to complete
 	    yield return getter;
 		
-	    UIAtlas scrapbookImage = (UIAtlas) getter.assetBundle.LoadAll(typeof(UIAtlas))[0];
+		if (getter.error != null || getter.assetBundle == null) {
+			getter.Dispose();
+			yield break;
+		}
+		AssetBundle bundle = getter.assetBundle;
+	    UIAtlas scrapbookImage = (UIAtlas) bundle.LoadAll(typeof(UIAtlas))[0];
+		bundle.Unload(false);
+		getter.Dispose();
 		init(scrapbookImage);
 	}
 	

@@ -6,5 +6,6 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public Object[] LoadAll(Type type) { return (Object[])Array.CreateInstance(type, 0); }
+		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 		static readonly List<Task> inFlight = new List<Task>();
@@ -55,6 +55,8 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		// Downloads here are plain bytes, never a built asset bundle, so no bundle can be made of them (as Unity gives null for such data).
 		public AssetBundle assetBundle { get { return null; } }
+
+		public void Dispose() { }
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 		// No cache is kept: the file is downloaded each time.
