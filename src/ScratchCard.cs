@@ -182,13 +182,13 @@ public class ScratchCard : MonoBehaviour {
             X = 0;
         }
         if(X >= scratchWidth){
-            X = scratchWidth;
+            X = scratchWidth - 1;
         }
         if(Y <= 0){
             Y = 0;
         }
         if(Y >= scratchHeight){
-            Y = scratchHeight;
+            Y = scratchHeight - 1;
         }
         ClearPixelAt(X,Y);
     }
