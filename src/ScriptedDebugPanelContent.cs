@@ -554,6 +554,7 @@ public class ScriptedDebugPanelContent : ScriptedUI
         if ( App.Player.level > 1 ) {
             App.Player.level -= 1;
             App.Player.SaveState();
+            Economy.setLevel( App.Player.level );
             UpdatePlayerStats();
             NotificationCenter.DefaultCenter.PostNotification( this, "UpdatePlayerStats" );
         }
@@ -830,9 +831,11 @@ public class ScriptedDebugPanelContent : ScriptedUI
     void OnClickGithubInfoPanel(GameObject sender)
     {
         string statusInfo = string.Empty;
-        AndroidJavaClass jc = new AndroidJavaClass("com.pririto.helpers.ActivityHelper");
-        AndroidJavaObject helper = jc.CallStatic<AndroidJavaObject>("instance");
-        statusInfo = helper.Call<string>("getGitHubLog");
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.pririto.helpers.ActivityHelper"))
+        using (AndroidJavaObject helper = jc.CallStatic<AndroidJavaObject>("instance"))
+        {
+            statusInfo = helper.Call<string>("getGitHubLog");
+        }
 
         if (debugInfoPanel)
         {
