@@ -185,11 +185,9 @@ public class ScriptedUI : MonoBehaviour
 
         collider.size = new Vector2(sizeX, sizeY);
 
-        default_sprite.transform.localPosition.SetX(posX);
-        default_sprite.transform.localPosition.SetY(posY);
+        default_sprite.transform.localPosition = new Vector3(posX, posY, default_sprite.transform.localPosition.z);
 
-        collider.transform.localPosition.SetX(posX);
-        collider.transform.localPosition.SetY(posY);
+        collider.transform.localPosition = new Vector3(posX, posY, collider.transform.localPosition.z);
 
         spriteObj.gameObject.transform.localPosition += this.localTransformOffset;
         spriteObj.gameObject.name = "ScriptedButton_" + labelText + append;
@@ -366,6 +364,7 @@ public class ScriptedUI : MonoBehaviour
 		}
         GameObject floatingHud = NGUITools.AddChild(parentXfm.gameObject, FloatingHudPrefab);
         floatingHud.name = "ScriptedFloatingHUD_"+HudName;
+        floatingHud.transform.localPosition += localTransformOffset;
 
         ScriptedFloatingHud scriptedFloatingHud = floatingHud.GetComponent<ScriptedFloatingHud>();
         scriptedFloatingHud.windowTitle.text = HudName;
@@ -416,6 +415,7 @@ public class ScriptedUI : MonoBehaviour
 
         GameObject spriteObj = NGUITools.AddChild(parentXfm.gameObject, pPrefab);
         spriteObj.name = "ScriptedSprite_" + spriteName + "_" + atlasName;
+        spriteObj.transform.localPosition += localTransformOffset;
 
         ScriptedSprite scriptedSprite = spriteObj.GetComponent<ScriptedSprite>();
         scriptedSprite.SpriteComponent.spriteName = spriteName;
