@@ -13,7 +13,7 @@ public class SetTextureFromGUIScheme : MonoBehaviour {
 		
 
 		GameColorTheme currentTheme = GameColorTheme.currentGameColorTheme;
-		if( currentTheme != null ) {
+		if( currentTheme == null ) {
 			Debug.LogError("No current color scheme for " + gameObject.name + " in game " + App.Config.gamePathName);
 			return;
 		}
