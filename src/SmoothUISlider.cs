@@ -91,7 +91,7 @@ public class SmoothUISlider : MonoBehaviour
 		if(debug){
 			Debug.LogError("StartTweeningSlider ---------> slider up (toValue: " + toValue + ", maxUpTimes: " + maxUpTimes + ")");
 		}
-		float t = Mathf.Max(Mathf.Abs(1f - sliderValue) * sliderTime, minimumTime);
+		float t = Mathf.Max(Mathf.Abs(1f - previousSliderValue) * sliderTime, minimumTime);
 		
 		if(chain != null)
 		{
