@@ -3,8 +3,8 @@
  * incentivized, tracks the sent counts, notifies InviteSucceeded subscribers and stores the UTC
  * time of the invite in PlayerPrefs. Instance finds a SocialReceipt in the scene or creates a
  * non-incentivized one, and the static editor path depends on it. Both result paths end by raising
- * the event and saving the time. The only exception is the no-contacts case in inviteResult, which
- * skips saving. GetTimeSinceLastViral and GetDaysSinceLastViral later read that saved time back.
+ * the event and saving the time. The exceptions are an empty or non-object result, which does
+ * nothing, and the no-contacts case in inviteResult, which skips saving. GetTimeSinceLastViral and GetDaysSinceLastViral later read that saved time back.
  */
 using System;
 using System.Collections.Generic;
@@ -75,6 +75,10 @@ public class SocialReceipt : MonoBehaviour
         // The payload is read as a JSON object holding either a no_contacts key or both sms and
         // email counts.
         Dictionary<string, object> dict = Json.Deserialize(jsonResult) as Dictionary<string, object>;
+        if (null == dict)
+        {
+            return;
+        }
         if (dict.ContainsKey(NO_CONTACTS_KEY))
         {
             GameObject window = ConnectionlessPopupManager.GetWindow<NoContactsFoundPopup>().gameObject;
@@ -102,8 +106,7 @@ public class SocialReceipt : MonoBehaviour
         }
         Debug.LogWarning( "~~~~~ " + smsCount + " sms'd & " + emailCount + " e-mail'd. Raising Invite Succeeded.");
         this.RaiseInviteSucceeded();
-		// The time is saved even when both counts are zero; only the no-contacts return above
-		// skips it.
+		// The time is saved even when both counts are zero; only the returns above skip it.
 		SaveTime();
     }
 
