@@ -1406,11 +1406,10 @@ public class Solitaire : MonoBehaviour
 			App.Player.Properties.powerups[powerup] = App.Player.Properties.powerups[powerup]+1;
 		}
 		
-		App.Player.SaveState();
-
 		TreasureScript.PlayPowerupReward(whichPower);
 		
 		App.Player.Properties.keys = App.Player.Properties.keys - 1;
+		App.Player.SaveState();
 		updatePowerupsDisplay();
 	}
 
@@ -1476,6 +1475,7 @@ public class Solitaire : MonoBehaviour
 			{
 				receipt.GetPowerupDisplayFromID(powerup).AddToReceipt();
 				App.Player.Properties.powerups.Add(powerup, 1);
+				bundleData[powerup]++;
 			}
 			else
 			{
