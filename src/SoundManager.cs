@@ -97,7 +97,7 @@ public class SoundManager : MonoBehaviour
 	}
 	void StopBigWinDrumLoop()
 	{
-		for(int i=0; i<bigWinList.Count; i++)
+		for(int i=bigWinList.Count-1; i>=0; i--)
 		{
 			if(bigWinList[i]!=null)
 			{
