@@ -150,6 +150,9 @@ public class SpecialsManager {
 	public static List<string> GetAllHappyHours() {
 		List<string> specials = new List<string>();
 		IsActive("none");
+		if(currentHappyHour == null) {
+			return specials;
+		}
 		specials.Add(currentHappyHour["id"].ToString());
 
 		List<object> queue = Json.Deserialize( PlayerPrefs.GetString("happy_hour_queue","[]")) as List<object>;
@@ -265,6 +268,7 @@ public class SpecialsManager {
 			}
 		} else {
 			ScheduleAdvanceHappyHours();
+			return;
 		}
 		
 		PlayerPrefs.SetString("happy_hour_queue", Json.Serialize(happyHours));
