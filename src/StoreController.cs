@@ -81,7 +81,7 @@ public class StoreController : MonoSingleton<StoreController>
     public void ShowOutOfCreditsMessage(bool showCouponAfter = false, bool showBuyWindowAfter = false)
     {
         StoreViewUI.GetInstance().ShowOutOfCredits();
-        ShowBuyWindowAfterOOC = true;
+        ShowBuyWindowAfterOOC = showBuyWindowAfter;
     }
 
     public void ResumeAfterOutOfCredits()
