@@ -65,6 +65,14 @@ public class StoreTabButton : MonoBehaviour
                 case Consumable.powerups:
                     MonoSingleton<StoreViewUI>.Instance.svRep.StatViewDuplicate.currency = VariableGameBasedSprite.VariableSpriteType.powerups;
                     break;
+
+                case Consumable.keys:
+                    MonoSingleton<StoreViewUI>.Instance.svRep.StatViewDuplicate.currency = VariableGameBasedSprite.VariableSpriteType.keys;
+                    break;
+
+                case Consumable.eggs:
+                    MonoSingleton<StoreViewUI>.Instance.svRep.StatViewDuplicate.currency = VariableGameBasedSprite.VariableSpriteType.eggs;
+                    break;
             }
             MonoSingleton<StoreViewUI>.Instance.svRep.StatViewDuplicate.enabled = true;
         }
