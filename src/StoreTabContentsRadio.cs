@@ -21,6 +21,8 @@ public class StoreTabContentsRadio : MonoBehaviour
 
     protected List<StoreTabContentsRadioButton> radioButtons = new List<StoreTabContentsRadioButton>();
 
+    private List<StoreTabContentsRadioButton> allRadioButtons = new List<StoreTabContentsRadioButton>();
+
     private void Awake()
     {
         for (int i = 0; i < numButtonsToMake; i++)
@@ -28,6 +30,7 @@ public class StoreTabContentsRadio : MonoBehaviour
             GameObject temp = NGUITools.AddChild(RadioButtonGrid.gameObject, RadioButtonPrefab);
             StoreTabContentsRadioButton comp = temp.GetComponent<StoreTabContentsRadioButton>();
             radioButtons.Add(comp);
+            allRadioButtons.Add(comp);
         }
         RadioButtonGrid.Reposition();
         UIEventListener.Get(buyButton).onClick += BuyClicked;
@@ -56,6 +59,7 @@ public class StoreTabContentsRadio : MonoBehaviour
 
     public void BuyClicked(GameObject sender = null)
     {
+        if (selectedIndex < 0) return;
         buyClickedHereLast = true;
         PurchaseModel packageToPurchase = new PurchaseModel();
         packageToPurchase.Id = radioButtons[selectedIndex].packageId;
@@ -72,12 +76,15 @@ public class StoreTabContentsRadio : MonoBehaviour
         List<PurchaseModel> packages = StoreController.GetDisplayPurchases(consumable, this.numButtonsToMake, PackagePreference.LAST_PURCHASE);
         packages.Sort(new Comparison<PurchaseModel>( (x, y) => (x.SalePrice > y.SalePrice) ? -1 : 1 ) );
 
+        radioButtons = new List<StoreTabContentsRadioButton>(allRadioButtons);
+
         // best value package needs to be the last one (reading from right to left)
         radioButtons[0].IsBestValue = true; 
 
         for (int i = 0; i < packages.Count; i++)
         {
             // Setup each button
+            NGUITools.SetActive(radioButtons[i].gameObject, true);
             radioButtons[i].Setup(packages[i], this);
         }
 
@@ -116,7 +123,10 @@ public class StoreTabContentsRadio : MonoBehaviour
             this.defaultSelectedButton = this.radioButtons.FirstOrDefault(r => r.IsMostPopular);
         }
 
-        this.defaultSelectedButton.SelectedAsDefault(true);
+        if (this.defaultSelectedButton != null)
+        {
+            this.defaultSelectedButton.SelectedAsDefault(true);
+        }
 
     }
 
