@@ -112,9 +112,9 @@ public class TickUpLabel : MonoBehaviour
 	void UpdateLabel(decimal targetValue, string numberFormat)
 	{
 		if(!useMetricDisplay)
-			Label.text = prefix + currentValue.ToString(numberFormat);
+			Label.text = prefix + currentValue.ToString(numberFormat) + suffix;
 		else
-			Label.text = prefix + MetricSystem.ConvertCurrencyToMetric(currentValue);
+			Label.text = prefix + MetricSystem.ConvertCurrencyToMetric(currentValue) + suffix;
 	}
 	
 	private IEnumerator CountUp(decimal targetValue, string numberFormat)
@@ -129,7 +129,7 @@ public class TickUpLabel : MonoBehaviour
 
 		decimal incrementPerFrame = (targetValue - currentValue) / (decimal)ScaledTickDuration;
 
-		while(currentValue < targetValue)
+		while(incrementPerFrame > 0 ? currentValue < targetValue : (tickOptions == TickOptions.TickTo && currentValue > targetValue))
 		{
 			currentValue += incrementPerFrame * (decimal)Time.deltaTime;
 			UpdateLabel(currentValue, numberFormat);
@@ -150,6 +150,6 @@ public class TickUpLabel : MonoBehaviour
     private float CountUpEndTime;
     public float GetCountUpTimeLeft()
     {
-        return CountUpEndTime - CountUpStartTime;
+        return Mathf.Max(0f, CountUpEndTime - Time.time);
     }
 }
