@@ -78,11 +78,12 @@ public class ToggleableButton : MonoBehaviour
             b.Toggle(isOn);
         }
 
-        if(!sendNotifications) return;
-
-        foreach(GameObject go in objectsToNotify)
+        if(sendNotifications)
         {
-            go.SendMessage(functionName, isOn, SendMessageOptions.DontRequireReceiver);
+            foreach(GameObject go in objectsToNotify)
+            {
+                go.SendMessage(functionName, isOn, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         if(isSavedState && !string.IsNullOrEmpty(savedStateKey))
