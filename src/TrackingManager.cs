@@ -23,12 +23,12 @@ public class TrackingManager : MonoBehaviour {
     private static TrackingManager tManager;
 
     /// <summary>
-    /// Creates the object on the first read, while tManager is still null, then returns that same
+    /// Finds the scene object on the first read, while tManager is still null, then returns that same
     /// cached object on every later read.
     /// </summary>
     public static TrackingManager Instance {
         get {
-            if (tManager == null) { tManager = new TrackingManager(); }
+            if (tManager == null) { tManager = FindObjectOfType<TrackingManager>(); }
             return tManager;
         }
     }
@@ -325,7 +325,7 @@ public class TrackingManager : MonoBehaviour {
     {
         Dictionary<string, object> BUSTobj = new Dictionary<string, object>();
                 
-        BUSTobj.Add("HandPush", null);
+        BUSTobj.Add("HandBust", null);
 
         App.Tracker.track (Events.GAMEPLAY_BUST, BUSTobj, false);
     }
