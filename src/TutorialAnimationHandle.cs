@@ -58,7 +58,7 @@ public class TutorialAnimationHandle : MonoBehaviour {
     void RepositionPointB()
     {
         Vector3 newTargetPosition = new Vector3(
-                                        pointA.transform.localPosition.x + xOffset / transform.localScale.x,
+                                        (pointA.transform.localPosition.x + xOffset) / transform.localScale.x,
                                         ((pointA.transform.localPosition.y > 0) ? baseLineTop.transform.localPosition.y : baseLineBottom.transform.localPosition.y + yOffset) / transform.localScale.y,
                                         0);
         starPosition.to = newTargetPosition;
