@@ -321,7 +321,7 @@ public class UIClub : MonoBehaviour
             for (int i = 0; i < ClubManager.commendables.Count; i++)
             {
                 totalPoints += ClubManager.commendables [i].contribution;
-                if (0 > nameList.BinarySearch(ClubManager.commendables[i].playerName))
+                if (false == nameList.Contains(ClubManager.commendables[i].playerName))
                 {
                     nameList.Add(ClubManager.commendables[i].playerName);
                 }
@@ -348,7 +348,7 @@ public class UIClub : MonoBehaviour
                     contList.Add(ClubManager.commendations[i].groupNum);
                 }
 
-                if (0 > nameList.BinarySearch(ClubManager.commendations[i].playerName))
+                if (false == nameList.Contains(ClubManager.commendations[i].playerName))
                 {
                     nameList.Add(ClubManager.commendations[i].playerName);
                 }
