@@ -40,10 +40,11 @@ public class UIClubsDailyReport : MonoBehaviour
 			return;
 		}
 
-		//if you haven't created plates, create plates, otherwise refresh display
-		if (plateList.Count <= 0)
+		//if you don't have enough plates, create plates, otherwise refresh display
+		int needed = ClubManager.rankedClubUsers.Count > 10 ? 10 : ClubManager.rankedClubUsers.Count;
+		if (plateList.Count < needed)
 		{
-			CreatePlates(ClubManager.rankedClubUsers.Count > 10 ? 10 : ClubManager.rankedClubUsers.Count);
+			CreatePlates(needed - plateList.Count);
 		}
 		else
 		{
@@ -92,8 +93,10 @@ public class UIClubsDailyReport : MonoBehaviour
 		{
 			if (ClubManager.rankedClubUsers.Count <= i)
 			{
-				break;
+				NGUITools.SetActive(plateList[i].gameObject, false);
+				continue;
 			}
+			NGUITools.SetActive(plateList[i].gameObject, true);
 			
 			x = ClubManager.rankedClubUsers[i] as Dictionary<string, object>;
 			
