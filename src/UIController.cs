@@ -303,7 +303,7 @@ public class UIController : MonoBehaviour {
 	}
 	
 	void showCollectWindow() {
-		collectAmount.targetValue = Economy.periodicCreditBonus;
+		collectAmount.targetValue = Economy.getPeriodicCreditsBonus();
 		NGUITools.SetActive(collectBonusWindow, true);
 	}
 	
