@@ -31,7 +31,7 @@ public class UIEventSelectionPlate : UIPlateBase
     {
         labels[NAME_INDEX].text = eventName;
         labels[CLUB_RANK_INDEX].text = clubRank.ToString();
-        expiration = expirationDate.AddDays(3);
+        expiration = expirationDate;
         initialized = true;
     }
 
