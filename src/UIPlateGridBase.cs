@@ -37,7 +37,7 @@ public class UIPlateGridBase : MonoBehaviour
             }
             else
             {
-                int difference = DifferenceCount;
+                int difference = Mathf.Abs(plateList.Count - itemCount);
 				
                 if (plateList.Count > itemCount)
                 {
