@@ -55,7 +55,10 @@ public class UISavedLayoutUIRoot : UISavedLayout
 	
 	private void OnEnable()
 	{
-		adjustAspect();
+		if (scaleToFitAspect)
+		{
+			adjustAspect();
+		}
 	}
 
 	private void adjustAspect()
