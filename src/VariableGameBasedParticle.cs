@@ -33,6 +33,8 @@ public class VariableGameBasedParticle : MonoBehaviour
             {
                 case StoreCurrencySprites.Credits:
                 case StoreCurrencySprites.Coins:
+                    myPs.gravityModifier = coinGravity;
+                break;
                 case StoreCurrencySprites.Chips:
                 case StoreCurrencySprites.Cash:
                     myPs.gravityModifier = cashGravity;
