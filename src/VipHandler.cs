@@ -442,15 +442,15 @@ public class VipHandler : DefaultHandler {
     if (level == -1)
         level = GetVIPLevel();
 
-    if (IsMaxLevel())
+    if (level >= GetMaxVIPLevel())
       return 1;
 
     // Points already earned on this VIP Level
-    float currentPoints = GetPointsEarnedThisLevel();
+    float currentPoints = Mathf.Max(TotalPlayerPoints - ((level > 0)?GetRequiredPointsByIndex(level - 1): 0), 0);
     // Get the amount required to get to current level
     float totalInThisStep = GetTotalPointsToEarnThisLevel(level);
 
-  	return (currentPoints/totalInThisStep);
+  	return Mathf.Min(currentPoints/totalInThisStep, 1f);
   }
 
   public int GetPointsEarnedThisLevel(int totalPlayerPoints = -1)
