@@ -21,8 +21,8 @@ public class WebviewPlugin : MonoBehaviour
 			// The using block disposes the Java class handle after the call.
 			using( AndroidJavaClass activityPluginClass = new AndroidJavaClass( "com.pririto.plugins.webview.WebviewPlugin" ) ) 
 	       	{	
-		   		AndroidJavaObject pluginInstance = activityPluginClass.CallStatic<AndroidJavaObject>( "instance" );
-		       	pluginInstance.Call( "openWebview", url );
+		   		using( AndroidJavaObject pluginInstance = activityPluginClass.CallStatic<AndroidJavaObject>( "instance" ) )
+		       		pluginInstance.Call( "openWebview", url );
 	       	}
 		}else{
 			Debug.Log("WebviewPlugin not implemented on your platform");
