@@ -17,10 +17,10 @@ public class iTweenMoveFrom : MonoBehaviour
 		Hashtable args = new Hashtable();
 		args.Add("name", name);
 		args.Add("position", position);
-		args.Add("orientopath", orientToPath);
+		args.Add("orienttopath", orientToPath);
 		args.Add("time", time);
 		args.Add("delay", delay);
-		args.Add("eastype", easeType);
+		args.Add("easetype", easeType);
 		args.Add("looptype", loopType);
 		args.Add("ignoretimescale", ignoreTimeScale);
 		iTween.MoveFrom(gameObject, args);
