@@ -49,10 +49,10 @@ public class iTweenMoveTo : MonoBehaviour
 		}
 		if (position == null && (path == null || path.Length <= 0)) return;
 		args.Add("movetopath", moveToPath);
-		args.Add("orientopath", orientToPath);
+		args.Add("orienttopath", orientToPath);
 		args.Add("time", time);
 		args.Add("delay", delay);
-		args.Add("eastype", easeType);
+		args.Add("easetype", easeType);
 		args.Add("looptype", loopType);
 		args.Add("ignoretimescale", ignoreTimeScale);
 		iTween.MoveTo(gameObject, args);
