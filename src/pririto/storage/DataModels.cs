@@ -119,6 +119,7 @@ namespace pririto.storage {
 		/// becomes {"price": 10, "item": "sword"}.
 		/// </summary>
 		private List<JsonDictionary> processItemsList(IList current) {
+			if(current == null) return null;
 			List<JsonDictionary> returnList = new List<JsonDictionary>();
 			for(int i = 0; i < current.Count; i++) {
 				JsonDictionary dictionary = new JsonDictionary();
