@@ -314,7 +314,10 @@ public class CurrencyTracker : Tracker
 			PlayerPrefs.SetString("CurrencyTrackerLastUpdate", lastUpdate.ToString());
 			return lastUpdate;
 		}
-		lastUpdate = DateTime.Parse(lastUpdateString);
+		if (!DateTime.TryParse(lastUpdateString, out lastUpdate) && !DateTime.TryParse(lastUpdateString, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastUpdate))
+		{
+			lastUpdate = System.DateTime.UtcNow;
+		}
 		return lastUpdate;
 	}
 

@@ -758,7 +758,9 @@ public class PlayerProperties{
 
             if (diff.Contains (last_more_games_key)) {
                 EditorLog (diff [last_more_games_key].ToString());
-                last_more_games_bonus = System.DateTime.Parse (diff [last_more_games_key].ToString ());
+                if (!System.DateTime.TryParse (diff [last_more_games_key].ToString (), out last_more_games_bonus) &&
+                    !System.DateTime.TryParse (diff [last_more_games_key].ToString (), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out last_more_games_bonus))
+                    last_more_games_bonus = System.DateTime.UtcNow.AddSeconds (-86400);
             } else {
                 EditorLog ("...NOPE...");
                 last_more_games_bonus = System.DateTime.UtcNow.AddSeconds (-86400);
@@ -772,8 +774,11 @@ public class PlayerProperties{
     }
     private void LoadLastMoreGamesFromLocal()
     {
-        if (PlayerPrefs.HasKey (last_more_games_key)) {
-            last_more_games_bonus = System.DateTime.Parse (PlayerPrefs.GetString (last_more_games_key));
+        System.DateTime stored;
+        if (PlayerPrefs.HasKey (last_more_games_key) &&
+            (System.DateTime.TryParse (PlayerPrefs.GetString (last_more_games_key), out stored) ||
+             System.DateTime.TryParse (PlayerPrefs.GetString (last_more_games_key), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out stored))) {
+            last_more_games_bonus = stored;
         }
     }
 

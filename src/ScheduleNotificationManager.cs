@@ -59,7 +59,9 @@ public class ScheduleNotificationManager
         if (ScheduleNotificationManager.schedule_notifications.Length == 0)
             return;
 
-        DateTime lastSchedule = DateTime.Parse(PlayerPrefs.GetString("notifications_lastschedule", UnixTimeString));
+        DateTime lastSchedule;
+        if (!DateTime.TryParse(PlayerPrefs.GetString("notifications_lastschedule", UnixTimeString), out lastSchedule))
+            DateTime.TryParse(PlayerPrefs.GetString("notifications_lastschedule", UnixTimeString), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastSchedule);
         TimeSpan diff = DateTime.UtcNow - lastSchedule;
         if (diff.Days < 1)
             return;

@@ -141,8 +141,12 @@ public class SocialReceipt : MonoBehaviour
 			// day count starts at 30.
 			return lastDate.AddDays(-30);
 		}else{
-			// Reads back the culture-dependent text that SaveTime writes with ToString.
-			lastDate = DateTime.Parse(lastDateString);
+			// Reads back the culture-dependent text that SaveTime writes with ToString; text that
+			// parses in neither the current nor the invariant culture counts as no saved time.
+			if (!DateTime.TryParse(lastDateString, out lastDate) && !DateTime.TryParse(lastDateString, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastDate))
+			{
+				return DateTime.UtcNow.AddDays(-30);
+			}
 			return lastDate;
 		}
 	}

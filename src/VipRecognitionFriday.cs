@@ -469,7 +469,11 @@ public class VipRecognitionFriday : MonoBehaviour
 			{				
 				return System.DateTime.UtcNow.AddDays(-15f);
 			}
-			System.DateTime lastTrigger = DateTime.Parse(lastFriday);
+			System.DateTime lastTrigger;
+			if(!DateTime.TryParse(lastFriday, out lastTrigger) && !DateTime.TryParse(lastFriday, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastTrigger))
+			{
+				return System.DateTime.UtcNow.AddDays(-15f);
+			}
 			return lastTrigger;
 		}
 		set
