@@ -46,7 +46,7 @@ public class BonusCollectCountdown : MonoBehaviour {
 	void UpdateTimer() {
 		lastCollected = App.Player.last_daily_credits;
 		TimeSpan timeSinceLast = DateTime.UtcNow.Subtract(lastCollected);
-		double periodInSeconds = timeSinceLast.TotalSeconds - Economy.getPeriodicIntervalSeconds();
+		double periodInSeconds = timeSinceLast.TotalSeconds - LoginBonus.BonusRefresh;
 		if(periodInSeconds > 0) {
 			NGUITools.SetActive(ReturnToLobbyGroup, true);
 			NGUITools.SetActive(OOCGroup, false);			
@@ -54,7 +54,7 @@ public class BonusCollectCountdown : MonoBehaviour {
 			NGUITools.SetActive(ReturnToLobbyGroup, false);
 			NGUITools.SetActive(OOCGroup, true);
 
-			DateTime ret = lastCollected.AddSeconds(Economy.getPeriodicIntervalSeconds());
+			DateTime ret = lastCollected.AddSeconds(LoginBonus.BonusRefresh);
 			TimeSpan delta = ret.Subtract(System.DateTime.UtcNow);
 			timerLabel.text = delta.Hours.ToString() + ":" + delta.Minutes.ToString("00") + ":" + delta.Seconds.ToString("00");
 			
