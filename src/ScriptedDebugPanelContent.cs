@@ -612,11 +612,15 @@ public class ScriptedDebugPanelContent : ScriptedUI
     }
 
     private void CompletePostCardClicked( GameObject sender ) {
-        PlayerProgress.getLocationProgress( "standard" ).setForLevelUp();
+        LocationProgress locationProgress = PlayerProgress.getLocationProgress( "standard" );
+        if ( locationProgress != null )
+            locationProgress.setForLevelUp();
     }
 
     private void SkipPostCardClicked( GameObject sender ) {
-        PlayerProgress.getLocationProgress( "standard" ).skipCurrentCard();
+        LocationProgress locationProgress = PlayerProgress.getLocationProgress( "standard" );
+        if ( locationProgress != null )
+            locationProgress.skipCurrentCard();
     }
 
     //---------------------------//
