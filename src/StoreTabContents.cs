@@ -29,6 +29,7 @@ public class StoreTabContents : MonoBehaviour
         {
             PurchaseModel p = packages[i];
             // Setup each button
+            NGUITools.SetActive(buttons[i].gameObject, true);
             buttons[i].Setup(packages[i]);
         }
 
