@@ -15,13 +15,15 @@ public class HappyHourTextSetter : MonoBehaviour
 	{
 		hhList = SpecialsManager.GetAllHappyHours();
 		int todayIndex = GetTodayIndex();
-		happyHourLabel.text = Localization.Localize(hhList[todayIndex]); 
+		if(todayIndex < hhList.Count)
+			happyHourLabel.text = Localization.Localize(hhList[todayIndex]); 
 	}
 	
 	void Update()
 	{
 		int todayIndex = GetTodayIndex();
-		happyHourLabel.text = Localization.Localize(hhList[todayIndex]);
+		if(todayIndex < hhList.Count)
+			happyHourLabel.text = Localization.Localize(hhList[todayIndex]);
 	}
 	
 	private int GetTodayIndex()
