@@ -37,12 +37,13 @@ public class ProgressTests : TableScene
 	}
 
 	[Fact]
-	public void ExperienceFromACollectedHandRaisesTheLevelAndItsRewardIsPaidOnce()
+	public void ExperienceFromACollectedHandRaisesTheLevelRestartsTheBarAndPaysTheRewardOnce()
 	{
 		Build(Solitaire.GameType.SOLO);
 		LevelUpWindow window = Window<LevelUpWindow>();
 		Observer levelUps = Observer.Of("OnLevelUp");
 		new GameObject("duels").AddComponent<DuelsResultsManager>().enabled = false;
+		LevelGroupUpdater bar = Filled<LevelGroupUpdater>();
 		App.Player.experience = 190;
 		table.startGame();
 		PlayerLoop.RunSeconds(2);
@@ -61,6 +62,7 @@ public class ProgressTests : TableScene
 		Assert.True(window.gameObject.activeSelf);
 		Assert.Equal("2", window.levelLabel.text);
 		Assert.Equal("2", table.uiController.levelLabel.text);
+		Assert.Equal(string.Format("{0:F2}%", 45f / Economy.xpNeeded * 100), bar.playerExp.text);
 
 		// The window's coin stack cashes out: the reward is paid; each coin reaches the target and is removed, the first
 		// telling the receiver.
