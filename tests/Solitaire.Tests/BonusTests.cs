@@ -97,6 +97,23 @@ public class BonusTests : EngineTest
 	}
 
 	[Fact]
+	public void AServerUpdateWhileTheMoreGamesPopupIsOpenWithNoNetworkGamesListedHidesAllItsItems()
+	{
+		StartApp();
+		MoreGamesPopup popup = Window<MoreGamesPopup>(LobbyPopupRoot());
+		Set(popup, "moreGamesGrid", Go("grid", popup.transform).AddComponent<UIGrid>());
+		Set(popup, "moreGamesItemPrefab", Go("item", null, false).AddComponent<MoreGamesItem>().gameObject);
+		new GameObject("more games button").AddComponent<MoreGamesButton>().SendMessage("OnClick");
+		PlayerLoop.RunSeconds(1);
+		Assert.True(popup.gameObject.activeSelf);
+
+		App.Instance.OnServerUpdatedData();
+		Assert.Equal(10, popup.GetComponentsInChildren<MoreGamesItem>(true).Length);
+		Assert.Empty(popup.GetComponentsInChildren<MoreGamesItem>());
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
 	public void StartSchedulesTheDailyRemindersOnceADayFromTheSecondDayOn()
 	{
 		DateTime now = DateTime.UtcNow;
