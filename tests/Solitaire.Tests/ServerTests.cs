@@ -93,6 +93,23 @@ public class ServerTests : ServerAreaTest
 		Assert.Equal(4, (int)stored["player"]["level"]);
 	}
 
+	// A request marked to drop at a scene change (as club contributions are) is dropped there; the queue goes on with the next.
+	[Fact]
+	public void ARequestPendingWhenAnotherSceneLoadsIsDroppedAndTheNextIsAnsweredOnce()
+	{
+		StartServer();
+		StartSyncedApp();
+		int answers = 0;
+		App.ApiRequester.DoPut("/api/clubs/" + App.Player.id, new Dictionary<string, object>(), null, 10, true);
+		PlayerLoop.RunFrame();
+		Application.LoadLevel("lobby");
+		PlayerLoop.RunFrames(3);
+		App.ApiRequester.DoGet("/api/clubs/" + App.Player.id, (m, r) => answers++);
+		PlayerLoop.RunSeconds(3);
+		Assert.Equal(1, answers);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
 	[Fact]
 	public void AnAwardFromTheServerIsGrantedOnce()
 	{
