@@ -485,6 +485,20 @@ public class TableTests : TableScene
 		Assert.Equal("31", table.uiController.betDetailsLabel.text);
 	}
 
+	// The table scene holds no out-of-credits flow (OOCFlow), so none is shown.
+	[Fact]
+	public void AHandStartedWithTooFewCreditsForTheBetDealsNothingAndTakesNothing()
+	{
+		Build(Solitaire.GameType.SOLO);
+		App.Player.SetCredits(10);
+
+		table.startGame();
+		PlayerLoop.RunSeconds(2);
+		Assert.Equal(10m, App.Player.credits);
+		Assert.All(table.playStacks, s => Assert.Equal(0, s.stackSize()));
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
 	[Fact]
 	public void CardsGoOnFoundationsUpBySuitFromTheAceAndOnColumnsDownByAlternatingColour()
 	{
