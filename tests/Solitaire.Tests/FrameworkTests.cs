@@ -85,6 +85,46 @@ public class FrameworkTests : EngineTest
 	}
 
 	[Fact]
+	public void AQueuedWindowDestroyedBeforeItsTurnIsDroppedAndLaterWindowsStillShow()
+	{
+		PopupRoot();
+		OtherWindowsManager queue = OtherWindowsManager.Instance;
+		GameObject[] w = new[] { "a", "b", "c" }.Select(n => Go(n, queue.transform, false)).ToArray();
+		queue.ShowWindow(w[0]);
+		PlayerLoop.RunFrames(3);
+		queue.ShowWindow(w[1]);
+		Object.Destroy(w[1]);
+		PlayerLoop.RunFrames(2);
+
+		w[0].SetActive(false);
+		queue.ShowWindow(w[2]);
+		PlayerLoop.RunFrames(3);
+		Assert.True(w[2].activeSelf);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void AWindowShownJustAfterAnotherClosesKeepsTheBackgroundDimmed()
+	{
+		PopupRoot();
+		OtherWindowsManager queue = OtherWindowsManager.Instance;
+		GameObject dim = (GameObject)typeof(OtherWindowsManager).GetField("backgroundFull", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(queue);
+		GameObject[] w = new[] { "a", "b" }.Select(n => Go(n, queue.transform, false)).ToArray();
+		foreach (GameObject x in w) x.AddComponent<QueuedWindow>().DarkenBackgroundType = WindowDarkenType.Full;
+		PlayerLoop.RunSeconds(0.5f);
+		queue.ShowWindow(w[0]);
+		PlayerLoop.RunSeconds(0.5f);
+
+		w[0].SetActive(false);
+		PlayerLoop.RunFrame();
+		queue.ShowWindow(w[1]);
+		PlayerLoop.RunSeconds(0.5f);
+		Assert.True(w[1].activeSelf);
+		Assert.True(dim.activeSelf);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
 	public void ClickedEventsReachTheButtonsListenersByPriorityOrTheGlobalOnes()
 	{
 		OnClickDispatchEvent button = new GameObject("button").AddComponent<OnClickDispatchEvent>();
