@@ -12,7 +12,7 @@ public class ProgressTests : TableScene
 
 	// The postcards popup: two maps of twenty steps, the last one holding the present; the walker's
 	// tween moves it on a step at a time.
-	static PlayerProgressPopup Postcards()
+	internal static PlayerProgressPopup Postcards()
 	{
 		PlayerProgressPopup popup = Window<PlayerProgressPopup>();
 		TweenPosition walk = popup.characterNode.AddComponent<TweenPosition>();

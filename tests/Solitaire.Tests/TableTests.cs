@@ -485,6 +485,29 @@ public class TableTests : TableScene
 		Assert.Equal("31", table.uiController.betDetailsLabel.text);
 	}
 
+	// The last card on the foundations auto-completes the hand to a big win, the drum loop playing in between.
+	[Fact]
+	public void TheDrumLoopOfEachAutoCompletedHandStopsAtItsBigWin()
+	{
+		Build(Solitaire.GameType.SOLO);
+		table.playerProgressWindow = ProgressTests.Postcards();
+		Window<LevelUpWindow>();
+		for (int hand = 0; hand < 2; hand++)
+		{
+			table.startGame();
+			PlayerLoop.RunSeconds(2);
+			for (int n = 0; n < 50; n++) Lay(table.foundationStacks[n / 13], n);
+			Lay(table.playStacks[0], 51);
+			Tap(Lay(table.playStacks[1], 50));
+			PlayerLoop.RunSeconds(1);
+			Assert.True(table.bigWinWindow.activeSelf);
+			table.cashOutSolo();
+			PlayerLoop.RunSeconds(3);
+		}
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)));
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
 	// The table scene holds no out-of-credits flow (OOCFlow), so none is shown.
 	[Fact]
 	public void AHandStartedWithTooFewCreditsForTheBetDealsNothingAndTakesNothing()
