@@ -70,10 +70,10 @@ public class UIClubsBoard : MonoBehaviour
 
     void OnEnable ()
     {
-        //if you haven't created plates, create plates, otherwise refresh display
-        if(plateList.Count <= 0)
+        //if you don't have enough plates, create plates, otherwise refresh display
+        if(plateList.Count < ClubManager.rankedClubUsers.Count)
         {
-            CreatePlates(ClubManager.rankedClubUsers.Count);
+            CreatePlates(ClubManager.rankedClubUsers.Count - plateList.Count);
         }else{
             RefreshDisplay(currentTimeUnit);
         }
@@ -171,8 +171,10 @@ public class UIClubsBoard : MonoBehaviour
         {
             if(ClubManager.rankedClubUsers.Count <= i)
             {
-                break;
+                NGUITools.SetActive(plateList[i].gameObject, false);
+                continue;
             }
+            NGUITools.SetActive(plateList[i].gameObject, true);
 
             Dictionary<string, object> x = ClubManager.rankedClubUsers[i] as Dictionary<string, object>;
 
