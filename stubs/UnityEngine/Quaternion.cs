@@ -38,7 +38,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					ex = m12 < 0 ? (float)Math.PI / 2 : -(float)Math.PI / 2;
+					ex = m12 < 0 ? Mathf.PI / 2 : -Mathf.PI / 2;
 					ey = (float)Math.Atan2(-m20, m00);
 					ez = 0;
 				}
