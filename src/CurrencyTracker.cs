@@ -314,7 +314,7 @@ public class CurrencyTracker : Tracker
 			PlayerPrefs.SetString("CurrencyTrackerLastUpdate", lastUpdate.ToString());
 			return lastUpdate;
 		}
-		if (!DateTime.TryParse(lastUpdateString, out lastUpdate) && !DateTime.TryParse(lastUpdateString, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastUpdate))
+		if (!lastUpdateString.TryParseDate(out lastUpdate))
 		{
 			lastUpdate = System.DateTime.UtcNow;
 		}

@@ -11,7 +11,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Globalization;
 using UnityEngine;
 
 public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> {
@@ -208,7 +207,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
 
         dictionary.Add (dg_currentgoals_key, currentGoalsdictionary);
         dictionary.Add (dg_firstSetCompleted_key, firstSetCompleted);
-        // Stored as text and read back with DateTime.TryParse in LoadGoals.
+        // Stored as text and read back with TryParseDate in LoadGoals.
         dictionary.Add (dg_timecreated_key, timeCreated.ToString ());
         dictionary.Add (dg_rewardcollected_key, _rewardCollected);
 
@@ -238,8 +237,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
             // RefreshTasks then sees an age far beyond 86400 seconds and rolls a new set.
             string storedTime = dictionary [dg_timecreated_key].ToString ();
             DateTime parsedTime;
-            if (DateTime.TryParse (storedTime, out parsedTime)
-                || DateTime.TryParse (storedTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedTime)) {
+            if (storedTime.TryParseDate (out parsedTime)) {
                 timeCreated = parsedTime;
             }
         }

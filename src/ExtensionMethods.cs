@@ -1,6 +1,6 @@
 /*
  * Small helpers on engine types: destroy all children of a transform, and copy a vector with one
- * coordinate replaced.
+ * coordinate replaced; and one on saved text: read back a date that DateTime.ToString wrote.
  */
 using UnityEngine;
 
@@ -22,5 +22,13 @@ public static class ExtensionMethods
 	{
 		vector.y = y;
 		return vector;
+	}
+
+	// The text was written in whatever culture the device had then, so the current culture is
+	// tried first and the invariant one next. On failure date is DateTime.MinValue.
+	public static bool TryParseDate(this string text, out System.DateTime date)
+	{
+		return System.DateTime.TryParse(text, out date)
+			|| System.DateTime.TryParse(text, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date);
 	}
 }

@@ -98,8 +98,7 @@ public class Player : ScriptableObject
 
 		if (last_daily_credits == DateTime.MinValue) {
 			if (diff.Contains("last_daily_credits")) {
-				if (!DateTime.TryParse(diff["last_daily_credits"].ToString(), out last_daily_credits))
-					DateTime.TryParse(diff["last_daily_credits"].ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out last_daily_credits);
+				diff["last_daily_credits"].ToString().TryParseDate(out last_daily_credits);
 			}
 			else {
 				last_daily_credits = DateTime.UtcNow.AddSeconds(-86400);
@@ -419,13 +418,11 @@ public class Player : ScriptableObject
 		support 			= PlayerPrefs.GetString("player_support", "00-00-00");
 		_credits			= ParseCredits();
 		experience			= ParseExperience();
-		if (!DateTime.TryParse(PlayerPrefs.GetString("player_created_at"), out created_at))
-			DateTime.TryParse(PlayerPrefs.GetString("player_created_at"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out created_at);
+		PlayerPrefs.GetString("player_created_at").TryParseDate(out created_at);
 		
 		
 		playerBucket		= PlayerPrefs.GetString("player_bucket", (UnityEngine.Random.Range(1, 11) < 6 ? "A" : "B"));
-		if (!DateTime.TryParse(PlayerPrefs.GetString("player_last_daily_credits"), out last_daily_credits))
-			DateTime.TryParse(PlayerPrefs.GetString("player_last_daily_credits"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out last_daily_credits);
+		PlayerPrefs.GetString("player_last_daily_credits").TryParseDate(out last_daily_credits);
 		clientCreated 		= PlayerPrefs.GetInt("player_client_created");
 		level 				= PlayerPrefs.GetInt("player_level");
 		no_ads				= PlayerPrefs.GetInt("player_no_ads", 1);

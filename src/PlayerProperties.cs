@@ -758,8 +758,7 @@ public class PlayerProperties{
 
             if (diff.Contains (last_more_games_key)) {
                 EditorLog (diff [last_more_games_key].ToString());
-                if (!System.DateTime.TryParse (diff [last_more_games_key].ToString (), out last_more_games_bonus) &&
-                    !System.DateTime.TryParse (diff [last_more_games_key].ToString (), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out last_more_games_bonus))
+                if (!diff [last_more_games_key].ToString ().TryParseDate (out last_more_games_bonus))
                     last_more_games_bonus = System.DateTime.UtcNow.AddSeconds (-86400);
             } else {
                 EditorLog ("...NOPE...");
@@ -775,9 +774,7 @@ public class PlayerProperties{
     private void LoadLastMoreGamesFromLocal()
     {
         System.DateTime stored;
-        if (PlayerPrefs.HasKey (last_more_games_key) &&
-            (System.DateTime.TryParse (PlayerPrefs.GetString (last_more_games_key), out stored) ||
-             System.DateTime.TryParse (PlayerPrefs.GetString (last_more_games_key), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out stored))) {
+        if (PlayerPrefs.HasKey (last_more_games_key) && PlayerPrefs.GetString (last_more_games_key).TryParseDate (out stored)) {
             last_more_games_bonus = stored;
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 
 public class RatingsFlow : MonoBehaviour
@@ -176,8 +175,7 @@ public class RatingsFlow : MonoBehaviour
             else
             {
                 DateTime returnTime;
-                if(!DateTime.TryParse(lastPromptTimeString, out returnTime) &&
-                   !DateTime.TryParse(lastPromptTimeString, CultureInfo.InvariantCulture, DateTimeStyles.None, out returnTime))
+                if(!lastPromptTimeString.TryParseDate(out returnTime))
                 {
                     returnTime = DateTime.UtcNow.AddDays(-DaysBetweenPrompts * 5);
                 }

@@ -60,8 +60,7 @@ public class ScheduleNotificationManager
             return;
 
         DateTime lastSchedule;
-        if (!DateTime.TryParse(PlayerPrefs.GetString("notifications_lastschedule", UnixTimeString), out lastSchedule))
-            DateTime.TryParse(PlayerPrefs.GetString("notifications_lastschedule", UnixTimeString), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastSchedule);
+        PlayerPrefs.GetString("notifications_lastschedule", UnixTimeString).TryParseDate(out lastSchedule);
         TimeSpan diff = DateTime.UtcNow - lastSchedule;
         if (diff.Days < 1)
             return;

@@ -143,7 +143,7 @@ public class SocialReceipt : MonoBehaviour
 		}else{
 			// Reads back the culture-dependent text that SaveTime writes with ToString; text that
 			// parses in neither the current nor the invariant culture counts as no saved time.
-			if (!DateTime.TryParse(lastDateString, out lastDate) && !DateTime.TryParse(lastDateString, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastDate))
+			if (!lastDateString.TryParseDate(out lastDate))
 			{
 				return DateTime.UtcNow.AddDays(-30);
 			}

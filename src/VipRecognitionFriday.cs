@@ -470,7 +470,7 @@ public class VipRecognitionFriday : MonoBehaviour
 				return System.DateTime.UtcNow.AddDays(-15f);
 			}
 			System.DateTime lastTrigger;
-			if(!DateTime.TryParse(lastFriday, out lastTrigger) && !DateTime.TryParse(lastFriday, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastTrigger))
+			if(!lastFriday.TryParseDate(out lastTrigger))
 			{
 				return System.DateTime.UtcNow.AddDays(-15f);
 			}
