@@ -185,9 +185,9 @@ public class ScriptedUI : MonoBehaviour
 
         collider.size = new Vector2(sizeX, sizeY);
 
-        default_sprite.transform.localPosition = new Vector3(posX, posY, default_sprite.transform.localPosition.z);
+        default_sprite.transform.localPosition = default_sprite.transform.localPosition.SetX(posX).SetY(posY);
 
-        collider.transform.localPosition = new Vector3(posX, posY, collider.transform.localPosition.z);
+        collider.transform.localPosition = collider.transform.localPosition.SetX(posX).SetY(posY);
 
         spriteObj.gameObject.transform.localPosition += this.localTransformOffset;
         spriteObj.gameObject.name = "ScriptedButton_" + labelText + append;
