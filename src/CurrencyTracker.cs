@@ -5,8 +5,8 @@
  * the player runs out of credits. Each recorded event calls sync, which posts both dictionaries to
  * /api/events only when no post is pending, the API is reachable and minutesToUpdate minutes have
  * passed. The posted totals are replaced by empty ones; the response callback puts them back when
- * the post got no answer, and restarts the interval. Calling
- * initEconomyVersion with a version other than the saved one discards the totals collected so far.
+ * the post got no answer, and restarts the interval. Calling initEconomyVersion with a version
+ * other than the saved one discards the totals collected so far.
  */
 using System;
 using System.Collections;

@@ -78,7 +78,8 @@ public class OtherWindowsManager : AbstractWindowsManager
 
     /// <summary>
     /// Counts entries added minus shows started and entries dropped for a destroyed window. It
-    /// equals queuedWindows.Count whenever no show coroutine is pending, which LateUpdate uses to start only one show at a time.
+    /// equals queuedWindows.Count whenever no show coroutine is pending, which LateUpdate uses to
+    /// start only one show at a time.
     /// </summary>
     private int m_listCount;
     /// <summary>

@@ -4,7 +4,8 @@
  * time of the invite in PlayerPrefs. Instance finds a SocialReceipt in the scene or creates a
  * non-incentivized one, and the static editor path depends on it. Both result paths end by raising
  * the event and saving the time. The exceptions are an empty or non-object result, which does
- * nothing, and the no-contacts case in inviteResult, which skips saving. GetTimeSinceLastViral and GetDaysSinceLastViral later read that saved time back.
+ * nothing, and the no-contacts case in inviteResult, which skips saving. GetTimeSinceLastViral and
+ * GetDaysSinceLastViral later read that saved time back.
  */
 using System;
 using System.Collections.Generic;
