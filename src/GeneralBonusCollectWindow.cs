@@ -68,6 +68,7 @@ public class GeneralBonusCollectWindow : MonoBehaviour
         player.last_daily_credits = lastCollected = DateTime.UtcNow;
         player.bonuses_collected += 1;
         player.SaveState();
+        UpdateDisplay();
 
         var reward = Events.PERIODIC_CREDITS;
         if (amount != CreditsBonus)

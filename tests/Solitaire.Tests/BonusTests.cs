@@ -252,6 +252,8 @@ public class BonusTests : EngineTest
 		Assert.Equal(credits + 3 * Economy.periodicCreditBonus, App.Player.credits);
 		Assert.Equal(5, App.Player.bonuses_collected);
 		Near(now.AddSeconds(Economy.periodicIntervalSeconds / 2 + 5), Posted(log, "postNotification", NotificationType.BONUS_CREDITS)[0]);
+		window.CollectCredits();
+		Assert.Equal(credits + 3 * Economy.periodicCreditBonus, App.Player.credits);
 
 		PlayerLoop.RunFrames(30);
 		Assert.Equal(0, pips.Count(p => p.activeSelf));
