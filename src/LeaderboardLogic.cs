@@ -144,7 +144,8 @@ public static class LeaderboardLogic {
                     }
 
                     // Create a new leaderboard for the new timeframe. Previously generated leaderboards are thrown out to save memory.
-                    NewLeaderboard(item.Key);
+                    // The live board has just awarded its winner, so the previous timeframe is not settled again.
+                    NewLeaderboard(item.Key, true);
                 }
             }
 
@@ -193,9 +194,9 @@ public static class LeaderboardLogic {
 	/// <summary>
 	/// Create a new leaderboard for this timeframe.
 	/// If the stored data belongs to this timeframe the player's credits are restored.
-	/// Otherwise the stored leaderboard of the previous timeframe is settled and the stored data is reset.
+	/// Otherwise the stored leaderboard of the previous timeframe is settled, unless previousAwarded, and the stored data is reset.
 	/// </summary>
-	public static LeaderboardData NewLeaderboard(string name) {
+	public static LeaderboardData NewLeaderboard(string name, bool previousAwarded = false) {
 		decimal restoreCredits = 0;
 		
 		decimal currentLeaderboardIndex = 0;
@@ -219,7 +220,9 @@ public static class LeaderboardLogic {
 			} else {
 				// Save data from previous leaderboard before overwriting with new timeframe
 				decimal winCredits = 0;
-				if (name == HOURLY) {
+				if (previousAwarded) {
+					// The live board of the previous timeframe awarded its winner already
+				} else if (name == HOURLY) {
 					winCredits = player.PLAYER_STATS[name + "_leaderboard_amount"];
 					hoursSinceDawn = lastLeaderboardIndex;
 					LeaderboardData loadLastHourlyLeaderboard = new LeaderboardData(HOURLY, winCredits);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
+using pririto.storage;
 using UnityEngine;
 using Xunit;
 
@@ -86,6 +87,36 @@ public class ClubsAndDuelsTests : ServerAreaTest
 		board.PressWeekly();
 		Assert.StartsWith(6 - day + ":", board.timeLeft.text);
 		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	// The knobs' leaderboards: when the hour turns while the game runs, the hourly board awards its leader once.
+	[Fact]
+	public void TheHourlyBoardAwardsItsLeaderOnceWhenTheHourTurns()
+	{
+		DataStoring storing = new DataStoring();
+		storing.CreateBaseDirectory();
+		Dictionary<string, object> config = new Dictionary<string, object> { { "enabled", true } };
+		foreach (string board in new[] { "hourly", "daily", "weekly" })
+		{
+			config[board + "_positions"] = 20;
+			config[board + "_threshold"] = new List<object> { 100, 200 };
+		}
+		storing.SaveData(new Dictionary<string, object> { { "leaderboard", config } }, StorageManager.KNOBS);
+		try
+		{
+			StartServer();
+			StartSyncedApp();
+			Assert.True(LeaderboardLogic.initialized);
+			LeaderboardLogic.PlayerWin(1000000);
+			Observer wins = Observer.Of("OnLeaderboardWin");
+			App.Player.PLAYER_STATS["hourly_leaderboard_index"] = --LeaderboardLogic.hoursSinceDawn;
+
+			Assert.True(LeaderboardLogic.Update(true));
+			Assert.Equal(1, wins.count);
+			Assert.Equal(1, wins.last.data["UserRank"]);
+			Assert.Empty(PlayerLoop.Exceptions);
+		}
+		finally { storing.DeleteBaseDirectory(); }
 	}
 
 	[Fact]
