@@ -1,6 +1,6 @@
 /*
- * Each time the object is enabled, every Android or Kindle entry in the list sets it active or
- * inactive to match setToValue; iOS and desktop entries do nothing.
+ * Each time the object is enabled on Android (which Kindle runs too), every Android or Kindle entry
+ * in the list sets it active or inactive to match setToValue; iOS and desktop entries do nothing.
  */
 using UnityEngine;
 
@@ -27,6 +27,9 @@ public class DisableObjectOnPlatform : MonoBehaviour
 
 	private void OnEnable()
 	{
+		if (Application.platform != RuntimePlatform.Android)
+			return;
+
 		// Only the list entries decide; a repeated Android or Kindle entry just repeats the same
 		// call.
 		foreach (Platform platform in this.platformsToDisable)

@@ -1,6 +1,6 @@
 /*
- * Deactivates its own GameObject on Start and again whenever it is enabled, if hideOnAndroid or
- * hideOnKindle is set.
+ * On Android (which Kindle runs too), deactivates its own GameObject on Start and again whenever it
+ * is enabled, if hideOnAndroid or hideOnKindle is set.
  */
 using UnityEngine;
 
@@ -29,6 +29,9 @@ public class HideByPlatform : MonoBehaviour
 	// Run the checks
 	void DoHideCheck()
 	{		
+		if (Application.platform != RuntimePlatform.Android)
+			return;
+
 		// Android	
 		if (hideOnAndroid) {
 			NGUITools.SetActive(gameObject,false);

@@ -290,6 +290,27 @@ public class FrameworkTests : EngineTest
 		Assert.Empty(PlayerLoop.Exceptions);
 	}
 
+	// Objects marked for Android (or Kindle) change only where the game runs on Android.
+	[Theory]
+	[InlineData("IPhonePlayer", true)]
+	[InlineData("Android", false)]
+	public void PlatformMarksHideObjectsOnlyOnTheirPlatform(string platform, bool shown)
+	{
+		System.Environment.SetEnvironmentVariable("SOLITAIRE_PLATFORM", platform);
+		try
+		{
+			GameObject listed = Go("listed", null, false), hidden = Go("hidden", null, false);
+			listed.AddComponent<DisableObjectOnPlatform>().platformsToDisable = new[] { DisableObjectOnPlatform.Platform.ANDROID };
+			hidden.AddComponent<HideByPlatform>().hideOnAndroid = true;
+			listed.SetActive(true);
+			hidden.SetActive(true);
+			PlayerLoop.RunFrame();
+			Assert.Equal(shown, listed.activeSelf);
+			Assert.Equal(shown, hidden.activeSelf);
+		}
+		finally { System.Environment.SetEnvironmentVariable("SOLITAIRE_PLATFORM", null); }
+	}
+
 	// The QA panel opens only on the company's own test devices; this machine is not one, so both spawners remove themselves.
 	[Fact]
 	public void TheQaPanelStaysClosedOnADeviceThatIsNotTheCompanys()
