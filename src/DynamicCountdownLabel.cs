@@ -68,7 +68,7 @@ public class DynamicCountdownLabel : MonoBehaviour
 		{
 			case BindToDateTime.BONUS_COLLECT:
 				lastRecordedTime = App.Player.last_daily_credits;
-				amountOfTimeBeforeAllowed = Economy.periodicIntervalSeconds;
+				amountOfTimeBeforeAllowed = LoginBonus.BonusRefresh;
 				break;
 			case BindToDateTime.MORE_GAMES_BONUS_COLLECT:
 				lastRecordedTime = App.Player.Properties.last_more_games_bonus;

@@ -254,6 +254,14 @@ public class BonusTests : EngineTest
 		Near(now.AddSeconds(Economy.periodicIntervalSeconds / 2 + 5), Posted(log, "postNotification", NotificationType.BONUS_CREDITS)[0]);
 		window.CollectCredits();
 		Assert.Equal(credits + 3 * Economy.periodicCreditBonus, App.Player.credits);
+		DynamicCountdownLabel countdown = Go("countdown", null, false).AddComponent<DynamicCountdownLabel>();
+		Set(countdown, "timeToLookUp", Enum.ToObject(typeof(DynamicCountdownLabel).GetNestedType("BindToDateTime", System.Reflection.BindingFlags.NonPublic), 0));
+		Set(countdown, "timePrefix", "");
+		UILabel timer = Go("timer").AddComponent<UILabel>();
+		Set(countdown, "timerLabel", timer);
+		countdown.gameObject.SetActive(true);
+		PlayerLoop.RunFrame();
+		Assert.StartsWith("1:59:", timer.text);
 
 		PlayerLoop.RunFrames(30);
 		Assert.Equal(0, pips.Count(p => p.activeSelf));
