@@ -114,6 +114,7 @@ public class UIController : MonoBehaviour {
 	public UIButton collectButton;
 	
 	void UpdateTimer() {
+		periodicSeconds = LoginBonus.BonusRefresh;
 		TimeSpan ts = DateTime.UtcNow - lastCollected;
 		double secondsSinceLastCollect = ts.TotalSeconds;
 		
@@ -269,7 +270,7 @@ public class UIController : MonoBehaviour {
 		Debug.Log ("GB: setLocaNotificationsForBonusCollect...");
 			
 		LocalNotificationsPlugin.KillNotification(NotificationType.BONUS_CREDITS);
-		LocalNotificationsPlugin.PostNotification(NotificationType.BONUS_CREDITS, System.DateTime.UtcNow.AddSeconds(Economy.periodicIntervalSeconds + 5), null, null); // adding 5 extra secs to avoid Time sync related error
+		LocalNotificationsPlugin.PostNotification(NotificationType.BONUS_CREDITS, System.DateTime.UtcNow.AddSeconds(LoginBonus.BonusRefresh + 5), null, null); // adding 5 extra secs to avoid Time sync related error
 		LocalNotificationsPlugin.PostNotification(NotificationType.BONUS_CREDITS, System.DateTime.UtcNow.AddSeconds(Economy.reminderIntervalSeconds + 5), null, null);
 		
 		

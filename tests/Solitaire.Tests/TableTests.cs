@@ -523,6 +523,18 @@ public class TableTests : TableScene
 	}
 
 	[Fact]
+	public void TheTablesBonusButtonOpensOnceTheWaitTheHalfTimeKnobHalvesIsOver()
+	{
+		Build(Solitaire.GameType.SOLO);
+		PlayerPrefs.SetInt("player_half_bonus_time", 1);
+		App.Player.last_daily_credits = System.DateTime.UtcNow.AddSeconds(-Economy.periodicIntervalSeconds / 2 - 90);
+
+		table.uiController.OnDataReady();
+		Assert.Equal(Localization.Localize("BONUS"), table.uiController.collectBonusLabel.text);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
 	public void CardsGoOnFoundationsUpBySuitFromTheAceAndOnColumnsDownByAlternatingColour()
 	{
 		GameObject prefab = CardPrefab();
