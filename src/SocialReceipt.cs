@@ -142,8 +142,8 @@ public class SocialReceipt : MonoBehaviour
 			// day count starts at 30.
 			return lastDate.AddDays(-30);
 		}else{
-			// Reads back the culture-dependent text that SaveTime writes with ToString; text that
-			// parses in neither the current nor the invariant culture counts as no saved time.
+			// Reads back the sortable text that SaveTime writes, or an older save's ToString text; text
+			// that parses in neither the current nor the invariant culture counts as no saved time.
 			if (!lastDateString.TryParseDate(out lastDate))
 			{
 				return DateTime.UtcNow.AddDays(-30);
@@ -169,7 +169,7 @@ public class SocialReceipt : MonoBehaviour
 	private void SaveTime()
 	{
 		DateTime time = System.DateTime.UtcNow;
-		PlayerPrefs.SetString(viralsSentKey, time.ToString());
+		PlayerPrefs.SetString(viralsSentKey, time.ToString("s"));
 		PlayerPrefs.Save();
 	}
 

@@ -290,6 +290,20 @@ public class FrameworkTests : EngineTest
 		Assert.Empty(PlayerLoop.Exceptions);
 	}
 
+	[Fact]
+	public void AnInvitesDayCountSurvivesAChangeOfThePhonesLanguage()
+	{
+		StartApp();
+		CultureInfo phone = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		SocialReceipt.Instance.inviteResult("{\"sms\":3,\"email\":4}");
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		int days = SocialReceipt.Instance.GetDaysSinceLastViral();
+		CultureInfo.CurrentCulture = phone;
+		Assert.Equal(0, days);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
 	// Objects marked for Android (or Kindle) change only where the game runs on Android.
 	[Theory]
 	[InlineData("IPhonePlayer", true)]
