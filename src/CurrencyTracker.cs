@@ -311,7 +311,7 @@ public class CurrencyTracker : Tracker
 		{
 			// On first run the current time is stored, so the first upload waits at least
 			// minutesToUpdate.
-			PlayerPrefs.SetString("CurrencyTrackerLastUpdate", lastUpdate.ToString());
+			PlayerPrefs.SetString("CurrencyTrackerLastUpdate", lastUpdate.ToString("s"));
 			return lastUpdate;
 		}
 		if (!lastUpdateString.TryParseDate(out lastUpdate))
@@ -425,7 +425,7 @@ public class CurrencyTracker : Tracker
 	private void cleanup()
 	{
 		lastUpdate = System.DateTime.UtcNow;
-		PlayerPrefs.SetString("CurrencyTrackerLastUpdate", lastUpdate.ToString());
+		PlayerPrefs.SetString("CurrencyTrackerLastUpdate", lastUpdate.ToString("s"));
 
 		try
 		{

@@ -208,7 +208,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager> 
         dictionary.Add (dg_currentgoals_key, currentGoalsdictionary);
         dictionary.Add (dg_firstSetCompleted_key, firstSetCompleted);
         // Stored as text and read back with TryParseDate in LoadGoals.
-        dictionary.Add (dg_timecreated_key, timeCreated.ToString ());
+        dictionary.Add (dg_timecreated_key, timeCreated.ToString ("s"));
         dictionary.Add (dg_rewardcollected_key, _rewardCollected);
 
         string serializedGoals = MiniJSON.Json.Serialize (dictionary);

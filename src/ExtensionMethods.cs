@@ -24,8 +24,9 @@ public static class ExtensionMethods
 		return vector;
 	}
 
-	// The text was written in whatever culture the device had then, so the current culture is
-	// tried first and the invariant one next. On failure date is DateTime.MinValue.
+	// Text saved with ToString was written in whatever culture the device had then (the sortable
+	// format saved now parses in any), so the current culture is tried first and the invariant one
+	// next. On failure date is DateTime.MinValue.
 	public static bool TryParseDate(this string text, out System.DateTime date)
 	{
 		return System.DateTime.TryParse(text, out date)

@@ -463,9 +463,9 @@ public class Player : ScriptableObject
 		PlayerPrefs.SetString("player_support",					support);
 		PlayerPrefs.SetString("player_credits",					credits.ToString());
 		PlayerPrefs.SetString("player_experience", experience.ToString());
-		PlayerPrefs.SetString("player_created_at",				created_at.ToString());
+		PlayerPrefs.SetString("player_created_at",				created_at.ToString("s"));
 		PlayerPrefs.SetString("player_bucket",					playerBucket);
-		PlayerPrefs.SetString("player_last_daily_credits",		last_daily_credits.ToString());
+		PlayerPrefs.SetString("player_last_daily_credits",		last_daily_credits.ToString("s"));
 		PlayerPrefs.SetString("player_link_code",				linkCode);
 		PlayerPrefs.SetString("player_email",					email);
 		

@@ -769,7 +769,7 @@ public class PlayerProperties{
     }
     private void SaveLastMoreGamesToLocal()
     {
-        PlayerPrefs.SetString (last_more_games_key, last_more_games_bonus.ToString ());
+        PlayerPrefs.SetString (last_more_games_key, last_more_games_bonus.ToString ("s"));
     }
     private void LoadLastMoreGamesFromLocal()
     {

@@ -184,7 +184,7 @@ public class RatingsFlow : MonoBehaviour
         }
         set
         {
-            PlayerPrefs.SetString("ratings_last_prompted", value.ToString());
+            PlayerPrefs.SetString("ratings_last_prompted", value.ToString("s"));
         }
     }
 
@@ -205,7 +205,7 @@ public class RatingsFlow : MonoBehaviour
         }
         set
         {
-            PlayerPrefs.SetString("inviter_last_prompted", value.ToString());
+            PlayerPrefs.SetString("inviter_last_prompted", value.ToString("s"));
         }
     }
 
@@ -226,7 +226,7 @@ public class RatingsFlow : MonoBehaviour
         }
         set
         {
-            PlayerPrefs.SetString("plusOne_last_prompted", value.ToString());
+            PlayerPrefs.SetString("plusOne_last_prompted", value.ToString("s"));
         }
     }
 

@@ -65,7 +65,7 @@ public class ScheduleNotificationManager
         if (diff.Days < 1)
             return;
 
-        PlayerPrefs.SetString("notifications_lastschedule", DateTime.UtcNow.ToString());
+        PlayerPrefs.SetString("notifications_lastschedule", DateTime.UtcNow.ToString("s"));
         PlayerPrefs.Save();
 
         LocalNotificationsPlugin.KillNotification(type);

@@ -478,7 +478,7 @@ public class VipRecognitionFriday : MonoBehaviour
 		}
 		set
 		{
-			PlayerPrefs.SetString("last_friday_reward", value.ToString());
+			PlayerPrefs.SetString("last_friday_reward", value.ToString("s"));
 		}
 	}
 	
