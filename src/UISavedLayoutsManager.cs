@@ -49,12 +49,13 @@ public class UISavedLayoutsManager : MonoBehaviour
         // add logic later to work a little smarter about instantiation of this class
         if (Application.isPlaying)
 		{
+            // Detach this instance from the parent, make it a "root" GameObject, as
+            // DontDestroyOnLoad keeps only root GameObjects:
+            transform.parent = null;
+ 
 			DontDestroyOnLoad(gameObject);
 			 if (Instance != this)
                 NGUITools.Destroy(gameObject);
- 
-            // Detach this instance from the parent, make it a "root" GameObject:
-            transform.parent = null;
  
             // Add the word "Instance" to the GameObject's name so it is easy to pick
             // out in the Hierarchy:
