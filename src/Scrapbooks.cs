@@ -5,15 +5,15 @@ public class Scrapbooks : MonoBehaviour {
 	
 	public Scrapbook scrapbook;
 	
-	//paths for asset bundles - note that they use no secure netorking
+	//paths for asset bundles, fetched over https
 	string[] urls = new string[] {
-		"http://cdn.example/assets/scrapbook1.unity3d",
-		"http://cdn.example/assets/scrapbook2.unity3d",
-		"http://cdn.example/assets/scrapbook3.unity3d",
-		"http://cdn.example/assets/scrapbook4.unity3d",
-		"http://cdn.example/assets/scrapbook5.unity3d",
-		"http://cdn.example/assets/scrapbook6.unity3d",
-		"http://cdn.example/assets/scrapbook7.unity3d",
+		"https://cdn.example/assets/scrapbook1.unity3d",
+		"https://cdn.example/assets/scrapbook2.unity3d",
+		"https://cdn.example/assets/scrapbook3.unity3d",
+		"https://cdn.example/assets/scrapbook4.unity3d",
+		"https://cdn.example/assets/scrapbook5.unity3d",
+		"https://cdn.example/assets/scrapbook6.unity3d",
+		"https://cdn.example/assets/scrapbook7.unity3d",
 	};
 	
 	public void Start() {
@@ -22,7 +22,7 @@ public class Scrapbooks : MonoBehaviour {
 	
 	public IEnumerator downloadScrapbooks() {
 		
-		WWW getter = new WWW("http://stg.example/unitybundles/scrapbook2.unity3d");
+		WWW getter = new WWW("https://stg.example/unitybundles/scrapbook2.unity3d");
 		yield return getter;
 	}
 }
