@@ -43,7 +43,7 @@ public class GameOfTheWeekWindow : MonoBehaviour
     
     private void LoadAsset()
     {
-        string promoIconRemote = "http://cdn.gamestudio.example/network_games/" + assetName;
+        string promoIconRemote = "https://cdn.gamestudio.example/network_games/" + assetName;
         string promoIconLocal = "networkgameicon" + assetName;
 
         if (!ImageRequest.ImageInLocal(promoIconLocal))

@@ -44,7 +44,7 @@ public class MoreGamesItem : MonoBehaviour {
 	}
 
 	void LoadAsset (string _assetName) {
-		string url = "http://cdn.velvavia.example/network_games/" + _assetName;
+		string url = "https://cdn.velvavia.example/network_games/" + _assetName;
 		string cacheKey = "networkgameicon" + _assetName;
 		if (!ImageRequest.ImageInLocal(cacheKey)) {
 			Debug.Log("Loading remote " + cacheKey);
